@@ -31,7 +31,7 @@ public class StaticSave : MonoBehaviour {
 	void Awake () 
     {
         DontDestroyOnLoad(this.gameObject);
-        s_CurrentFilePath = Application.persistentDataPath + "SaveData.ngo";
+        s_CurrentFilePath = Path.Combine(Application.persistentDataPath, "SaveData.ngo");
    	}
 
     void Start()

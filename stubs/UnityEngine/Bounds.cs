@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: world-space axis-aligned box.
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center, size;
+
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+		public Vector3 min { get { return center - size / 2; } }
+		public Vector3 max { get { return center + size / 2; } }
+	}
+}
