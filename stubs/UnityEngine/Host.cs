@@ -204,7 +204,15 @@ namespace UnityEngine
 			}
 			if (method == null)
 				return false;
-			method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { value }, null);
+			try
+			{
+				method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { value }, null);
+			}
+			catch (Exception e)
+			{
+				// As the engine does: the exception is logged and the frame goes on.
+				Debug.LogError(e.GetType().Name + ": " + e.Message + " (" + type.Name + "." + name + ")\n" + e.StackTrace);
+			}
 			return true;
 		}
 
