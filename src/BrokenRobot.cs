@@ -6,8 +6,10 @@ using UnityEngine;
 [AddComponentMenu("Scripts/Level/BrokenRobot")]
 public class BrokenRobot : MonoBehaviour
 {
+	public HelicopterGenerator.HelicopterColor m_Color;
+
 	public HelicopterGenerator.HelicopterColor GetColor()
 	{
-		throw new System.NotImplementedException();
+		return m_Color;
 	}
 }

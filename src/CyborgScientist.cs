@@ -6,8 +6,10 @@ using UnityEngine;
 [AddComponentMenu("Scripts/Characters/CyborgScientist")]
 public class CyborgScientist : MonoBehaviour
 {
+	private bool m_Killed = false;
+
 	public bool IsKilled()
 	{
-		throw new System.NotImplementedException();
+		return m_Killed;
 	}
 }

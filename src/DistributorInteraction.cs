@@ -6,8 +6,18 @@ using UnityEngine;
 [AddComponentMenu("Scripts/Interaction/DistributorInteraction")]
 public class DistributorInteraction : InteractionBase
 {
+	private int m_PushCount = 0;
+
+	public override void Activate(bool playerActivation, bool bladeActivation = false)
+	{
+		if (playerActivation)
+		{
+			m_PushCount++;
+		}
+	}
+
 	public int GetPushCount()
 	{
-		throw new System.NotImplementedException();
+		return m_PushCount;
 	}
 }

@@ -8,6 +8,7 @@ public class GameParameters
 
 	// Moving objects
 	public float m_MOProjectileDistance = 256;		// farthest target a projectile can reach
+	public float m_MOProjectileStunTime = 3;		// a guard hit by a projectile stands stunned
 
 	// Security agents
 	public float m_SARadioactiveStunTime = 5;		// stunned after the radioactive donut

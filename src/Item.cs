@@ -1,6 +1,6 @@
 /*
- * A placed object of a floor: its height above the ground, its flips, its walk collider and
- * its sight occluders.
+ * A placed object of a floor: its height above the ground, its flips, its collider and, with
+ * m_IsOccluder, the occluder its collider makes in the floor's Grid (blocking walking and sight).
  */
 using UnityEngine;
 
@@ -8,31 +8,51 @@ using UnityEngine;
 public class Item : MonoBehaviour
 {
 	public float m_GroundHeight;	// resting height, 0 = on the ground
+	public float m_Height;			// current height (the drawing order; nothing is drawn here)
 	public bool m_HorizontalFlip;
 	public bool m_VerticalFlip;
+	public bool m_IsOccluder;		// its BoxCollider or MeshCollider blocks walking and sight
+	public RaycastZone m_Zone;		// that occluder, made by the Grid
+
+	void Awake()
+	{
+		m_Height = m_GroundHeight;
+	}
 
 	public void ChangeHeight(float height)
 	{
-		throw new System.NotImplementedException();
+		m_Height = height;
 	}
 
+	/// <summary>
+	/// A point local to the sprite, mirrored about its anchor as the flipped sprite shows it.
+	/// </summary>
 	public Vector2 HorizontalFlipPoint(Vector2 point)
 	{
-		throw new System.NotImplementedException();
+		return new Vector2(-point.x, point.y);
 	}
 
 	public Vector2 VerticalFlipPoint(Vector2 point)
 	{
-		throw new System.NotImplementedException();
+		return new Vector2(point.x, -point.y);
 	}
 
 	public void ActivateCollider(bool active)
 	{
-		throw new System.NotImplementedException();
+		if (collider != null)
+		{
+			collider.enabled = active;
+		}
 	}
 
+	/// <summary>
+	/// The occluder leaves (false) or enters (true) the floor's Grid.
+	/// </summary>
 	public void ActivateOccluders(bool active)
 	{
-		throw new System.NotImplementedException();
+		if (m_Zone != null)
+		{
+			m_Zone.SetActive(active);
+		}
 	}
 }

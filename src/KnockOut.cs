@@ -6,8 +6,10 @@ using UnityEngine;
 [AddComponentMenu("Scripts/Characters/KnockOut")]
 public class KnockOut : MonoBehaviour
 {
+	private bool m_Dizzy = false;
+
 	public bool IsDizzy()
 	{
-		throw new System.NotImplementedException();
+		return m_Dizzy;
 	}
 }

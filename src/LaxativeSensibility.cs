@@ -6,8 +6,10 @@ using UnityEngine;
 [AddComponentMenu("Scripts/Characters/LaxativeSensibility")]
 public class LaxativeSensibility : MonoBehaviour
 {
+	private bool m_GoingToToilet = false;
+
 	public bool IsGoingToToilet()
 	{
-		throw new System.NotImplementedException();
+		return m_GoingToToilet;
 	}
 }

@@ -2,7 +2,7 @@
  * Delivers named notifications to the components that observe them. PostNotification calls, on
  * each observer of that name, the method of the same name (private, protected or inherited), with
  * the Notification as its argument when it takes one. Delivery is synchronous and ignores
- * `enabled`. A component observes a name once however often it registers. Observers destroyed by
+ * `enabled`, but, as with SendMessage, an observer on an inactive object gets nothing. A component observes a name once however often it registers. Observers destroyed by
  * scene loads are skipped and forgotten. A post reaches the observers registered when it started,
  * so handlers may add or remove observers.
  */
@@ -72,8 +72,8 @@ public class NotificationCenter
 
 		foreach (Component observer in observers.ToArray())
 		{
-			// destroyed by an earlier handler of this post
-			if (observer == null)
+			// destroyed by an earlier handler of this post, or on an inactive object (which gets no message)
+			if (observer == null || !observer.gameObject.activeInHierarchy)
 				continue;
 
 			MethodInfo handler = FindHandler(observer.GetType(), name);

@@ -11,6 +11,10 @@ namespace UnityEngine
 		/// <summary>The default clip, played by Play().</summary>
 		public AnimationClip clip { get; set; }
 
+		/// <summary>Plays the default clip each time the object becomes active (the host sets it where the editor would).</summary>
+		public bool playAutomatically;
+		int m_LastFrame = -2;
+
 		// After Instantiate the list holds the original's states: give the copy states of its own.
 		List<AnimationState> States
 		{
@@ -76,6 +80,10 @@ namespace UnityEngine
 
 		void Update()
 		{
+			// Update is skipped while the object is inactive: a gap means it was just activated.
+			if (playAutomatically && m_LastFrame != Time.frameCount - 1)
+				Play();
+			m_LastFrame = Time.frameCount;
 			foreach (AnimationState s in States.ToArray())
 				if (s.m_Playing)
 					Advance(s, Time.deltaTime * s.speed);

@@ -104,7 +104,11 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
-		/// <summary>Calls the method of that name (with the value, or with no parameter) on every component.</summary>
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Host.Send(m_Components, methodName, value, options);
+		/// <summary>Calls the method of that name (with the value, or with no parameter) on every component; an inactive object gets nothing.</summary>
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			if (activeInHierarchy)
+				Host.Send(m_Components, methodName, value, options);
+		}
 	}
 }

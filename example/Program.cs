@@ -1,0 +1,126 @@
+// The host: settings, scenes, then one command a line from standard input (README lists them).
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main()
+	{
+		string dataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+		if (!string.IsNullOrEmpty(dataPath))
+			Host.DataPath = dataPath;
+		string language = Environment.GetEnvironmentVariable("GAME_LANGUAGE");
+		if (!string.IsNullOrEmpty(language))
+			Host.Language = Enum.Parse<SystemLanguage>(language, true);
+
+		Scenes.Register();
+		Host.LoadFirstScene("SplashScreen");
+
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			switch (words[0])
+			{
+				case "frames":
+					Frames(int.Parse(words[1]));
+					break;
+				case "key":
+					KeyCode key = Enum.Parse<KeyCode>(words[1], true);
+					Host.KeyDown(key);
+					Host.Frame();
+					Host.KeyUp(key);
+					Host.Frame();
+					break;
+				case "click":
+					float x, y;
+					if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+						&& float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+						Click(new Vector3(x, y, 0));
+					else
+						ClickObject(line.Substring(line.IndexOf("click") + 5).Trim());
+					break;
+				case "drag":
+					Drag(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+					break;
+				case "show":
+					Show();
+					break;
+				case "quit":
+					return;
+				default:
+					Console.WriteLine("unknown command: " + line);
+					break;
+			}
+		}
+	}
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count && !Host.QuitRequested; i++)
+			Host.Frame();
+	}
+
+	static void Click(Vector3 pixel)
+	{
+		Host.MouseMove(pixel);
+		Host.MouseDown(0);
+		Host.Frame();
+		Host.MouseUp(0);
+		Host.Frame();
+	}
+
+	/// <summary>Clicks the centre of an active object's collider, seen through the GUI camera for
+	/// objects under the GUI root, else through the main camera.</summary>
+	static void ClickObject(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null || go.collider == null)
+		{
+			Console.WriteLine("no active object with a collider: " + name);
+			return;
+		}
+		Transform root = go.transform;
+		while (root.parent != null)
+			root = root.parent;
+		Camera camera = root.GetComponent<GUIManager>() != null ? root.Find("GUICamera").GetComponent<Camera>() : Host.MainCamera;
+		tk2dCamera tk = camera.GetComponent<tk2dCamera>();
+		Vector3 pixel = (go.collider.bounds.center - camera.transform.position) * (tk != null ? tk.zoomScale : 1);
+		pixel.z = 0;
+		Click(pixel);
+	}
+
+	static void Drag(float dx, float dy)
+	{
+		Vector3 start = Input.mousePosition;
+		Host.MouseDown(0);
+		Host.Frame();
+		for (int i = 1; i <= 5; i++)
+		{
+			Host.MouseMove(start + new Vector3(dx, dy, 0) * (i / 5f));
+			Host.Frame();
+		}
+		Host.MouseUp(0);
+		Host.Frame();
+	}
+
+	/// <summary>Prints the active GUI screens and the texts their active text meshes show.</summary>
+	static void Show()
+	{
+		foreach (GameObject root in Host.Roots())
+		{
+			foreach (GUIScreen screen in root.GetComponentsInChildren<GUIScreen>())
+			{
+				Console.WriteLine("screen: " + screen.m_Type);
+				foreach (tk2dTextMesh text in screen.GetComponentsInChildren<tk2dTextMesh>())
+				{
+					if (!string.IsNullOrEmpty(text.CommittedText) && (text.renderer == null || text.renderer.enabled))
+						Console.WriteLine("  " + text.name + ": " + text.CommittedText);
+				}
+			}
+		}
+	}
+}
