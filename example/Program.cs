@@ -18,44 +18,50 @@ public static class Program
 		Host.LoadFirstScene("SplashScreen");
 
 		string line;
-		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null && Execute(line))
 		{
-			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length == 0)
-				continue;
-			switch (words[0])
-			{
-				case "frames":
-					Frames(int.Parse(words[1]));
-					break;
-				case "key":
-					KeyCode key = Enum.Parse<KeyCode>(words[1], true);
-					Host.KeyDown(key);
-					Host.Frame();
-					Host.KeyUp(key);
-					Host.Frame();
-					break;
-				case "click":
-					float x, y;
-					if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-						&& float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
-						Click(new Vector3(x, y, 0));
-					else
-						ClickObject(line.Substring(line.IndexOf("click") + 5).Trim());
-					break;
-				case "drag":
-					Drag(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
-					break;
-				case "show":
-					Show();
-					break;
-				case "quit":
-					return;
-				default:
-					Console.WriteLine("unknown command: " + line);
-					break;
-			}
 		}
+	}
+
+	/// <summary>Runs one typed command; false on `quit`.</summary>
+	public static bool Execute(string line)
+	{
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+		switch (words[0])
+		{
+			case "frames":
+				Frames(int.Parse(words[1]));
+				break;
+			case "key":
+				KeyCode key = Enum.Parse<KeyCode>(words[1], true);
+				Host.KeyDown(key);
+				Host.Frame();
+				Host.KeyUp(key);
+				Host.Frame();
+				break;
+			case "click":
+				float x, y;
+				if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+					&& float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+					Click(new Vector3(x, y, 0));
+				else
+					ClickObject(line.Substring(line.IndexOf("click") + 5).Trim());
+				break;
+			case "drag":
+				Drag(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				Show();
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + line);
+				break;
+		}
+		return true;
 	}
 
 	static void Frames(int count)
