@@ -1,3 +1,7 @@
+/*
+ * The duct's entry, in the room: at its opening an action icon; a click climbs the player into
+ * the duct floor (m_FloorToGo), where it crawls. GoDownInteraction and FallInteraction lead out.
+ */
 using UnityEngine;
 using System.Collections;
 
