@@ -24,7 +24,6 @@ public static partial class Scenes
 
 		Sprite(Screen<SplashScreenGUI>(gui, GUIType.SplashScreenGUI), "Logo");
 		MainMenu(Screen<MainMenuGUI>(gui, GUIType.MainMenuGUI));
-		Intro(Screen<IntroGUI>(gui, GUIType.IntroGUI));
 		LevelSelection(Screen<LevelSelectionv2GUI>(gui, GUIType.LevelSelectionGUI));
 		Sprite(Screen<FadeGUI>(gui, GUIType.FadeGUI), "Black");
 
@@ -127,12 +126,19 @@ public static partial class Scenes
 		Text(slots, "Cont_InfosLoadGame/Txt_InfosLoadGame");
 	}
 
-	static void Intro(GameObject intro)
+	/// <summary>The intro pages belong to the menus scene: IntroGUI attaches itself to the GUI's MiddleCenter, and
+	/// GUIManager lets it go with the scene when a level loads (the next menus scene brings a new one).</summary>
+	static void Intro()
 	{
+		int colliders = s_Colliders;
+		GameObject intro = new GameObject("IntroGUI");
+		intro.transform.position = new Vector3(512, 384, 0);
+		intro.AddComponent<IntroGUI>().m_Type = GUIType.IntroGUI;
 		for (int i = 0; i < 3; i++)
 			Sprite(intro, "Cont_Images/Image_" + (i + 1)).transform.localPosition = new Vector3(i * 1376, 0, 0);
 		Button(intro, "Cont_Bt/Bt_Left");
 		Button(intro, "Cont_Bt/Bt_Right");
+		s_Colliders = colliders;
 	}
 
 	static void LevelSelection(GameObject selection)

@@ -21,6 +21,8 @@ public static class Program
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null && Execute(line))
 		{
 		}
+		if (Host.QuitRequested)
+			Console.WriteLine("quit: the game asked to quit");
 	}
 
 	/// <summary>Runs one typed command; false on `quit`.</summary>
@@ -53,7 +55,14 @@ public static class Program
 				Drag(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				break;
 			case "show":
-				Show();
+				if (words.Length > 1)
+					ShowObject(words[1]);
+				else
+					Show();
+				break;
+			case "where":
+				GameObject found = GameObject.Find(words[1]);
+				Console.WriteLine(found == null ? "no active object: " + words[1] : words[1] + " at " + found.transform.position);
 				break;
 			case "quit":
 				return false;
@@ -113,20 +122,47 @@ public static class Program
 		Host.Frame();
 	}
 
-	/// <summary>Prints the active GUI screens and the texts their active text meshes show.</summary>
+	/// <summary>Prints the active GUI screens and the texts their active text meshes show, the texts
+	/// outside the screens (the loading text), and the sounds playing with their volumes.</summary>
 	static void Show()
 	{
 		foreach (GameObject root in Host.Roots())
 		{
-			foreach (GUIScreen screen in root.GetComponentsInChildren<GUIScreen>())
+			GUIScreen[] screens = root.GetComponentsInChildren<GUIScreen>();
+			foreach (GUIScreen screen in screens)
 			{
 				Console.WriteLine("screen: " + screen.m_Type);
-				foreach (tk2dTextMesh text in screen.GetComponentsInChildren<tk2dTextMesh>())
-				{
-					if (!string.IsNullOrEmpty(text.CommittedText) && (text.renderer == null || text.renderer.enabled))
-						Console.WriteLine("  " + text.name + ": " + text.CommittedText);
-				}
+				ShowTexts(screen.gameObject, "  ");
 			}
+			if (screens.Length == 0)
+				ShowTexts(root, "text: ");
+			AudioSource source = root.GetComponent<AudioSource>();
+			if (source != null && source.isPlaying)
+				Console.WriteLine("audio: " + root.name + ": " + source.clip.name + " " + source.volume.ToString("0.00", CultureInfo.InvariantCulture));
 		}
+	}
+
+	static void ShowTexts(GameObject go, string prefix)
+	{
+		foreach (tk2dTextMesh text in go.GetComponentsInChildren<tk2dTextMesh>())
+		{
+			if (!string.IsNullOrEmpty(text.CommittedText) && (text.renderer == null || text.renderer.enabled))
+				Console.WriteLine(prefix + text.name + ": " + text.CommittedText);
+		}
+	}
+
+	/// <summary>Prints the names of the active objects under an active object (which marks are on).</summary>
+	static void ShowObject(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null)
+		{
+			Console.WriteLine("no active object: " + name);
+			return;
+		}
+		Console.Write(name + ":");
+		foreach (Transform t in go.GetComponentsInChildren<Transform>())
+			Console.Write(t == go.transform ? "" : " " + t.name);
+		Console.WriteLine();
 	}
 }

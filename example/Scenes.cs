@@ -12,7 +12,7 @@ public static partial class Scenes
 		for (int w = 1; w <= 4; w++)
 		{
 			for (int l = 1; l <= 5; l++)
-				Host.RegisterScene("ExWorld" + w + "_Lvl" + l, (w - 1) * 5 + l, Level);
+				Host.RegisterScene("ExWorld" + w + "_Lvl" + l, (w - 1) * 5 + l, LevelScene);
 		}
 		Host.RegisterScene("Menus", 21, Menus);
 		Host.RegisterScene("LevelLoader", 22, LevelLoaderScene);
@@ -36,10 +36,11 @@ public static partial class Scenes
 		new GameObject("SceneManager").AddComponent<SceneManager>();
 	}
 
-	/// <summary>The menus scene: its input scheduler (the screens are kept from the first scene).</summary>
+	/// <summary>The menus scene: its input scheduler and the intro pages (the other screens are kept from the first scene).</summary>
 	public static void Menus()
 	{
 		new GameObject("InputScheduler").AddComponent<InputScheduler>();
+		Intro();
 	}
 
 	/// <summary>The loading scene: its loader and the "loading" text.</summary>
