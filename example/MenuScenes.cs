@@ -1,5 +1,6 @@
 // The GUI root of the first scene: GUIManager and TextManager, the GUI camera and every screen with
-// the children, colliders (named as the item ids), buttons and animation clips its script looks up.
+// the children, colliders (named as the item ids), buttons and animation clips its script looks up (the
+// intro pages come with the menus scene).
 using System.Text.RegularExpressions;
 using UnityEngine;
 using GUIType = GUIManager.GUIType;

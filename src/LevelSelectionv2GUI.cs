@@ -285,6 +285,7 @@ public class LevelSelectionv2GUI : GUIScreen
 				newLevel = 0;
 			m_CurrentLevel = newLevel;
 			MoveGaryTowardLevel(m_CurrentLevel);
+			UpdateInfos();
 		}
 
 		if (Input.GetKeyDown(KeyCode.LeftArrow))
@@ -299,6 +300,7 @@ public class LevelSelectionv2GUI : GUIScreen
 			}
 			m_CurrentLevel = newLevel;
 			MoveGaryTowardLevel(m_CurrentLevel);
+			UpdateInfos();
 		}
 
 		return false;
