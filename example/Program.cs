@@ -62,7 +62,7 @@ public static class Program
 				break;
 			case "where":
 				GameObject found = GameObject.Find(words[1]);
-				Console.WriteLine(found == null ? "no active object: " + words[1] : words[1] + " at " + found.transform.position);
+				Console.WriteLine(found == null ? "no active object: " + words[1] : words[1] + " at " + found.transform.position + Facing(found));
 				break;
 			case "quit":
 				return false;
@@ -71,6 +71,14 @@ public static class Program
 				break;
 		}
 		return true;
+	}
+
+	/// <summary>The angle a moving object faces and the clip its animated sprite plays, where it has them.</summary>
+	static string Facing(GameObject go)
+	{
+		MovingObject mover = go.GetComponent<MovingObject>();
+		tk2dAnimatedSprite sprite = go.GetComponent<tk2dAnimatedSprite>();
+		return (mover != null ? " facing " + mover.GetAngle().ToString("0") : "") + (sprite != null ? " playing " + sprite.CurrentClip.name : "");
 	}
 
 	static void Frames(int count)

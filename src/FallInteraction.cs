@@ -185,6 +185,7 @@ public class FallInteraction : InteractionBase , IStateObject
         }
         m_QuestionIcon.gameObject.SetActive(false);
 
+        m_Broken = false;
         m_FallTimer = -1.0f;
         m_IsActive = false;
         OnEnableInteractions();
