@@ -13,23 +13,36 @@ public static partial class Scenes
 		Pickable(room, "Inv_Coffee", 96, 160, 0);
 		Pickable(room, "Inv_Box", 160, 160, 0);
 		Pickable(room, "Inv_Drop_G", 224, 160, 0);	// no inventory data
-		Pickable(room, "Inv_Card", 96, 224, 3, -48, -16).GetComponent<Item>().m_IsOccluder = true;
+		Pickable(room, "Inv_Card", 96, 224, LevelDialog(3), -48, -16).GetComponent<Item>().m_IsOccluder = true;
 		Pickable(room, "Inv_Projectile", 128, 384, -1);
 		string level = Application.loadedLevelName;	// "ExWorld{w}_Lvl{l}"
-		GameObject toy = Pickable(room, "Toy_W" + level[7] + "_L" + level.Substring(level.IndexOf("_Lvl") + 4), 32, 448, 4);
+		GameObject toy = Pickable(room, "Toy_W" + level[7] + "_L" + level.Substring(level.IndexOf("_Lvl") + 4), 32, 448, LevelDialog(4));
 		toy.GetComponent<PickableObjectInteraction>().m_AnimatedObject = Sprite(toy, "Anim");
 
 		Floor floor = room.GetComponent<Floor>();
-		Area<DialogTrigger>(floor, "DialogTrigger", 32, 352).m_DialogID = 1;
-		MonologTrigger monolog = Area<MonologTrigger>(floor, "MonologTrigger", 96, 448);
-		monolog.m_DialogID = 2;
-		monolog.m_RelativeIconPosition = new Vector2(0, 40);
+		if (LevelDialog(1) != 0)
+			Area<DialogTrigger>(floor, "DialogTrigger", 32, 352).m_DialogID = 1;
+		if (LevelDialog(2) != 0)
+		{
+			MonologTrigger monolog = Area<MonologTrigger>(floor, "MonologTrigger", 96, 448);
+			monolog.m_DialogID = 2;
+			monolog.m_RelativeIconPosition = new Vector2(0, 40);
+		}
 		// the authored timeline: three seconds, then its end
 		USSequencer sequence = new GameObject("Sequence").AddComponent<USSequencer>();
 		sequence.Duration = 3;
 		sequence.OnFinished = () => NotificationCenter.DefaultCenter.PostNotification(sequence, "OnEndCutscene");
 		Area<CutsceneTrigger>(floor, "CutsceneTrigger", 32, 288).m_Sequence = sequence;
 		Area<SecretRoomTrigger>(floor, "SecretRoomTrigger", 192, 448);
+	}
+
+	/// <summary>The id when the dialogs file holds that dialog for this level (key "(world-1)*5+level_id"), else 0 (none):
+	/// the levels share this layout, not their texts.</summary>
+	static int LevelDialog(int id)
+	{
+		string level = Application.loadedLevelName;
+		int key = (level[7] - '1') * 5 + int.Parse(level.Substring(level.IndexOf("_Lvl") + 4));
+		return Data("Dialogs.xml").text.Contains("<ID>" + key + "_" + id + "</ID>") ? id : 0;
 	}
 
 	/// <summary>A pickable object of 24 x 24 under the floor's "Objects"; its interactive zone (sprite-local) is the

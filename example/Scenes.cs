@@ -50,11 +50,6 @@ public static partial class Scenes
 		loader.AddComponent<LevelLoader>().m_LoadingText = Text(loader, "Txt_Chargement");
 	}
 
-	/// <summary>A level scene (an empty level for now).</summary>
-	public static void Level()
-	{
-	}
-
 	/// <summary>A data file of src/Data (copied beside the program).</summary>
 	static TextAsset Data(string file)
 	{
