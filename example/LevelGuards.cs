@@ -24,7 +24,8 @@ public static partial class Scenes
 		guard.AddComponent<NavPath>().m_NavPoints = new List<NavPoint>
 		{
 			new NavPoint { m_Position = new Vector3(320, 160, 0), m_Duration = 10, m_Animation = sprite.anim,
-				m_Clip = sprite.GetClipIdByName("Stand_090"), m_EventToSend = "", m_EventToReceive = "" },
+				m_Clip = sprite.GetClipIdByName("Stand_090"), m_EventToSend = "", m_EventToReceive = "",
+				m_InteractiveObject = Get(room, "Objects/Photocopier").GetComponent<InteractiveObject>() },
 			new NavPoint { m_Position = new Vector3(320, 544, 0), m_EventToSend = "", m_EventToReceive = "" },
 			new NavPoint { m_Position = new Vector3(576, 384, 0), m_EventToSend = "", m_EventToReceive = "" },
 		};

@@ -42,9 +42,11 @@ public static partial class Scenes
 		perso.AddComponent<MovingObject>();
 		perso.AddComponent<Item>();
 		Animated(perso, new[] { "Stand_", "Walk_", "BoxStand_", "BoxWalk_", "CrawlStand_", "CrawlWalk_" }, "Action_", "Shoot_");
+		Machines(room);	// before the guard: its first nav point runs the photocopier
 		Guards(room);
 		Objects(room);
 		Ducts(room, duct);
+		Gadgets(room);
 
 		// placed at the view's centre: it moves to the view's bottom-left when it wakes (zoom 2: a view of 512 x 384)
 		GameObject camera = new GameObject("GameCamera");

@@ -43,6 +43,7 @@ public class InventoryGUI : GUIScreen
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnDeactivateInventoryItem");
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnDisableInventory");
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnEnableInventory");
+		NotificationCenter.DefaultCenter.AddObserver(this, "OnGamePreReset");
 	}
 
 	/// <summary>
@@ -163,6 +164,15 @@ public class InventoryGUI : GUIScreen
 	private void OnEnableInventory()
 	{
 		Activate(true);
+	}
+
+	/// <summary>
+	/// A retry: the interactions, reset to inactive, mark their items again from their zones
+	/// (the inventory then posts "OnInventoryChanged").
+	/// </summary>
+	private void OnGamePreReset()
+	{
+		m_UsableItems.Clear();
 	}
 
 	private void RefreshItem(string itemName)
