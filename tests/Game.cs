@@ -39,6 +39,26 @@ public static class Game
 		}
 	}
 
+	/// <summary>Plays the level from its start (LevelTests.ToLevel) with these commands; no script fails meanwhile.</summary>
+	public static string InLevel(string commands)
+	{
+		string output = Run(LevelTests.ToLevel + ";" + commands);
+		Assert.DoesNotContain("error:", output);
+		return output;
+	}
+
+	/// <summary>Each part is printed, after the one before.</summary>
+	public static void InOrder(string output, params string[] parts)
+	{
+		int at = 0;
+		foreach (string part in parts)
+		{
+			at = output.IndexOf(part, at);
+			Assert.True(at >= 0, "missing in order: " + part + "\n" + output);
+			at += part.Length;
+		}
+	}
+
 	/// <summary>Starts the game once in this process (the engine stand-in is one world a process), with its own data folder.</summary>
 	public static void StartHere()
 	{

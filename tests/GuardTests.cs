@@ -8,7 +8,6 @@ using Xunit;
 /// Floor clicks (screen = (world - (0,128)) x 2).</summary>
 public class GuardTests
 {
-	const string Level = LevelTests.ToLevel + ";";
 	// behind Wall_1 at (224,192) (in Inv_Donut's zone), in reach of the waiting guard but out of its sight
 	const string BehindWall = "click 448 128;frames 45;";
 	// around the wall's south end into the waiting guard's near zone (stopped there at once)
@@ -20,32 +19,12 @@ public class GuardTests
 	// once the guard walks north: to (288,160) behind it, the donut put down there, back to the start
 	const string DropBehindGuard = "frames 180;click 576 64;frames 80;click Cont_Slot1;frames 2;click 192 384;";
 
-	/// <summary>Plays the level from its start with these commands; no script fails meanwhile.</summary>
-	static string Run(string commands)
-	{
-		string output = Game.Run(Level + commands);
-		Assert.DoesNotContain("error:", output);
-		return output;
-	}
-
-	/// <summary>Each part is printed, after the one before.</summary>
-	static void InOrder(string output, params string[] parts)
-	{
-		int at = 0;
-		foreach (string part in parts)
-		{
-			at = output.IndexOf(part, at);
-			Assert.True(at >= 0, "missing in order: " + part + "\n" + output);
-			at += part.Length;
-		}
-	}
-
 	[Fact]
 	public void TheGuardWaitsAtItsNavPointThenWalksItsLoopTurningItsCone()
 	{
-		string output = Run("where Guard;frames 200;where Guard;frames 60;where Guard;frames 90;where Guard;frames 60;where Guard;"
+		string output = Game.InLevel("where Guard;frames 200;where Guard;frames 60;where Guard;frames 90;where Guard;frames 60;where Guard;"
 			+ "frames 60;where Guard;frames 280;where Guard;frames 60;where Guard");
-		InOrder(output, "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "Guard at (320.0, 160.0, 0.0) facing 90",
+		Game.InOrder(output, "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "Guard at (320.0, 160.0, 0.0) facing 90",
 			"facing 180 playing Walk_180", "facing 302 playing Walk_045", "facing 49 playing Walk_045",
 			"Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "Guard at (320.0, 160.0, 0.0) facing 90", "facing 180 playing Walk_180");
 	}
@@ -53,11 +32,11 @@ public class GuardTests
 	[Fact]
 	public void ThePlayerBehindTheWallIsNotSeenInTheNearZoneWithNothingBetweenEndsTheGameAtOnce()
 	{
-		string output = Run(BehindWall + "where Perso;show IconLayer;" + IntoNearZone + "where Perso;"
+		string output = Game.InLevel(BehindWall + "where Perso;show IconLayer;" + IntoNearZone + "where Perso;"
 			+ "click 192 384;frames 30;where Perso;click Bt_Pause;frames 5;show IconLayer;show");
 		var player = LevelTests.Where(output, "Perso");
 		Assert.Equal((224f, 192f), player[0]);
-		InOrder(output, "IconLayer: Pop_Action Stand\n", "sound: FX_IG_PNJ_GAMEOVER", "IconLayer: Pop_GameOver");
+		Game.InOrder(output, "IconLayer: Pop_Action Stand\n", "sound: FX_IG_PNJ_GAMEOVER", "IconLayer: Pop_GameOver");
 		Assert.Equal(player[1], player[2]);
 		Assert.DoesNotContain("PauseGUI", output);
 	}
@@ -65,14 +44,14 @@ public class GuardTests
 	[Fact]
 	public void FromAfarTheGuardStopsSuspiciousThenCatchesOrGoesOnOnceThePlayerHides()
 	{
-		string stay = Run(NorthOfWall + "show IconLayer;frames 40;where Guard;show IconLayer;frames 30;where Guard;frames 40;show IconLayer");
-		InOrder(stay, "IconLayer:\n", "sound: FX_IG_PNJ_SUSPICIOUS", "IconLayer: Pop_Callout", "sound: FX_IG_PNJ_GAMEOVER", "IconLayer: Pop_GameOver");
+		string stay = Game.InLevel(NorthOfWall + "show IconLayer;frames 40;where Guard;show IconLayer;frames 30;where Guard;frames 40;show IconLayer");
+		Game.InOrder(stay, "IconLayer:\n", "sound: FX_IG_PNJ_SUSPICIOUS", "IconLayer: Pop_Callout", "sound: FX_IG_PNJ_GAMEOVER", "IconLayer: Pop_GameOver");
 		var guard = LevelTests.Where(stay, "Guard");
 		Assert.Equal(guard[0], guard[1]);
 
-		string hide = Run(NorthOfWall + "frames 40;where Guard;show IconLayer;click 192 384;frames 10;show IconLayer;frames 70;where Guard;frames 30;where Guard");
+		string hide = Game.InLevel(NorthOfWall + "frames 40;where Guard;show IconLayer;click 192 384;frames 10;show IconLayer;frames 70;where Guard;frames 30;where Guard");
 		guard = LevelTests.Where(hide, "Guard");
-		InOrder(hide, "IconLayer: Pop_Callout", "IconLayer:\n", "facing 180 playing Walk_180");
+		Game.InOrder(hide, "IconLayer: Pop_Callout", "IconLayer:\n", "facing 180 playing Walk_180");
 		Assert.Equal(guard[0], guard[1]);
 		Assert.True(guard[2].y > guard[1].y + 10);
 		Assert.DoesNotContain("GAMEOVER", hide);
@@ -81,11 +60,11 @@ public class GuardTests
 	[Fact]
 	public void TheGameOverScreenShowsOnceItsButtonsAnswerAfterTheShakeRetryRestartsTheLevelAndMenuGoesBack()
 	{
-		string output = Run(TakeDonut + "show;" + IntoNearZone + "frames 30;show;click Cont_GO;frames 50;show;click Cont_GO;frames 20;"
+		string output = Game.InLevel(TakeDonut + "show;" + IntoNearZone + "frames 30;show;click Cont_GO;frames 50;show;click Cont_GO;frames 20;"
 			+ "where Perso;where Guard;where GameCamera;show;click Inv_Donut;frames 45;show IconLayer;" + IntoNearZone + "frames 90;"
 			+ "click Cont_BackPc;frames 5;show;click Bt_Choice1;frames 60");
 		output = output.Substring(output.IndexOf("scene: ExWorld1_Lvl1"));
-		InOrder(output, "Txt_Icon1: Inv_Donut_On", "sound: FX_IG_PNJ_GAMEOVER", "Caught!", "Txt_Retry: Retry",
+		Game.InOrder(output, "Txt_Icon1: Inv_Donut_On", "sound: FX_IG_PNJ_GAMEOVER", "Caught!", "Txt_Retry: Retry",
 			"sound: FX_GUI_GO", "Perso at (96.0, 320.0, 0.0)", "Guard at (320.0, 160.0, 0.0) facing 90", "GameCamera at (0.0, 128.0, 0.0)",
 			"IconLayer: Pop_Action", "sound: FX_IG_PNJ_GAMEOVER", "Txt_Body: Go back to the main menu?", "scene: Menus");
 		string shaking = output.Substring(0, output.IndexOf("Txt_Retry"));
@@ -98,23 +77,23 @@ public class GuardTests
 	[Fact]
 	public void TheCheckPointRecordedOnEntryUnlocksItsZoneAndARetryStartsThere()
 	{
-		string output = Run("drag -800 0;where GameCamera;drag 800 0;" + TakeDonut + "click 128 760;frames 75;where Perso;"
+		string output = Game.InLevel("drag -800 0;where GameCamera;drag 800 0;" + TakeDonut + "click 128 760;frames 75;where Perso;"
 			+ "click Cont_Slot1;frames 2;where Inv_Donut;drag -800 0;where GameCamera;drag 800 0;frames 330;click 448 128;frames 100;" + IntoNearZone
 			+ "frames 90;click Cont_GO;frames 20;"
 			+ "where Perso;where GameCamera;where Inv_Donut;show");
 		var camera = LevelTests.Where(output, "GameCamera");
 		Assert.True(camera[0].x <= 193 && camera[1].x > 193, output);
 		Assert.Equal((64f, 512f), LevelTests.Where(output, "Perso")[0]);
-		InOrder(output, "Inv_Donut at (64.0, 512.0, 0.0)", "sound: FX_IG_PNJ_GAMEOVER", "sound: FX_GUI_GO", "Perso at (64.0, 512.0, 0.0)",
+		Game.InOrder(output, "Inv_Donut at (64.0, 512.0, 0.0)", "sound: FX_IG_PNJ_GAMEOVER", "sound: FX_GUI_GO", "Perso at (64.0, 512.0, 0.0)",
 			"GameCamera at (0.0, 256.0, 0.0)", "no active object: Inv_Donut", "Txt_Icon1: Inv_Donut_On");
 	}
 
 	[Fact]
 	public void TheGuardGoesForADroppedDonutInSightEatsItAndGoesOnButNotForDonutsBehindTheWall()
 	{
-		string output = Run("frames 30;where Guard;show IconLayer;" + TakeDonut + DropBehindGuard + "frames 100;show IconLayer;"
+		string output = Game.InLevel("frames 30;where Guard;show IconLayer;" + TakeDonut + DropBehindGuard + "frames 100;show IconLayer;"
 			+ string.Concat(Enumerable.Repeat("frames 10;where Guard;", 12)) + "where Inv_Donut;frames 60;where Guard");
-		InOrder(output, "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "IconLayer:\n", "sound: FX_IG_PUT_DONUT",
+		Game.InOrder(output, "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "IconLayer:\n", "sound: FX_IG_PUT_DONUT",
 			"sound: FX_IG_PNJ_SURPRISED", "IconLayer: Pop_Donut", "sound: FX_IG_PNJ_EATDONUT", "Guard at (288.0, 160.0, 0.0) facing 53 playing Eating_000",
 			"no active object: Inv_Donut", "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090");
 	}
@@ -122,9 +101,9 @@ public class GuardTests
 	[Fact]
 	public void ARadioactiveDonutMakesTheGuardSickThenDizzyAndBlindUntilItGoesOn()
 	{
-		string output = Run("click Inv_RadioactiveDonut;frames 45;click Pop_Action;frames 100;" + DropBehindGuard + "frames 200;"
+		string output = Game.InLevel("click Inv_RadioactiveDonut;frames 45;click Pop_Action;frames 100;" + DropBehindGuard + "frames 200;"
 			+ "where Pop_Dizzy;click 576 0;frames 75;where Perso;where Pop_Dizzy;show IconLayer;click 192 384;frames 75;where Pop_Dizzy;frames 40;where Guard");
-		InOrder(output, "sound: FX_IG_PNJ_EATDONUT", "sound: FX_PNJ_ILL", "Pop_Dizzy at (288.0, 260.0, 0.0) playing FX_Stars_04",
+		Game.InOrder(output, "sound: FX_IG_PNJ_EATDONUT", "sound: FX_PNJ_ILL", "Pop_Dizzy at (288.0, 260.0, 0.0) playing FX_Stars_04",
 			"Perso at (288.0, 128.0, 0.0)", "playing FX_Stars_02", "IconLayer: Pop_Dizzy\n", "no active object: Pop_Dizzy",
 			"Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090");
 		Assert.DoesNotContain("GAMEOVER", output);

@@ -11,17 +11,6 @@ public class PickupTests
 	// slot 1 of the continue list (a profile saved by the test): level selection at the level reached
 	const string Continue = "frames 215;key Return;frames 20;click Cont_Continuer;click Slot_1;frames 20;";
 
-	/// <summary>Each part is printed, after the one before.</summary>
-	static void InOrder(string output, params string[] parts)
-	{
-		int at = 0;
-		foreach (string part in parts)
-		{
-			at = output.IndexOf(part, at);
-			Assert.True(at >= 0, "missing in order: " + part + "\n" + output);
-		}
-	}
-
 	static int Count(string output, string part)
 	{
 		return output.Split(part).Length - 1;
@@ -51,7 +40,7 @@ public class PickupTests
 		string dataPath = Game.NewDataFolder();
 		string output = Game.Run(Level + "where Pop_Action;click Inv_Card;frames 30;where Perso;where Pop_Action;click Pop_Action;frames 5;show;"
 			+ "show Cont_object;click 768 384;frames 10;where Perso;key Space;show;key Return;show;click Inv_Card;frames 30;where Perso", dataPath);
-		InOrder(output, "no active object: Pop_Action", "Perso at (64.0, 224.0", "Pop_Action at (112.0, 256.0", "sound: FX_GUI_OBJECT_OBTENTION",
+		Game.InOrder(output, "no active object: Pop_Action", "Perso at (64.0, 224.0", "Pop_Action at (112.0, 256.0", "sound: FX_GUI_OBJECT_OBTENTION",
 			"screen: ObjectObtentionGUI", "Txt_Desc: Security card: it opens the security doors.", "Cont_object: Inv_Card\n",
 			"Perso at (64.0, 224.0", "screen: DialogGUI", "Txt_Face: Gary", "Txt_Quote: A card! Now the door should open.", "Txt_Icon1: Inv_Card_Off",
 			"Perso at (96.0, 224.0");
@@ -62,12 +51,12 @@ public class PickupTests
 	public void TheToyIsSavedWithItsPhoneDialogThenIsGoneAndShownFound()
 	{
 		string dataPath = Game.NewDataFolder();
-		InOrder(Game.Run(Level + "click Toy_W1_L1;frames 60;click Pop_Action;frames 95;show DialogGUI;show;key Return;key Return;show", dataPath),
+		Game.InOrder(Game.Run(Level + "click Toy_W1_L1;frames 60;click Pop_Action;frames 95;show DialogGUI;show;key Return;key Return;show", dataPath),
 			"DialogGUI: Cont_Phone Txt_Face Txt_Quote\n", "Txt_Face: Boss", "Txt_Quote: A toy? There is one hidden in every level.");
 		Assert.True(Saved(dataPath).IsToyFound(1, 1));
 
 		string output = Game.Run(Continue + "show Cont_Infos;key Return;frames 40;where Toy_W1_L1;key Escape;click Bt_Toys;frames 30;show", dataPath);
-		InOrder(output, "Cont_Toy Toy_On", "scene: ExWorld1_Lvl1", "no active object: Toy_W1_L1", "Txt_Name: Wind-up robot", "Total: 06%");
+		Game.InOrder(output, "Cont_Toy Toy_On", "scene: ExWorld1_Lvl1", "no active object: Toy_W1_L1", "Txt_Name: Wind-up robot", "Total: 06%");
 	}
 
 	[Fact]
@@ -75,7 +64,7 @@ public class PickupTests
 	{
 		string dataPath = SaveWith(p => { p.OnFinishedLevel(1, 1); p.OnToyFound(1, 1); });
 		string output = Game.Run(Continue + "key Return;frames 40;click Toy_W1_L2;frames 60;click Pop_Action;frames 5;show;frames 95;show", dataPath);
-		InOrder(output, "scene: ExWorld1_Lvl2", "Txt_Desc: Yo-yo");
+		Game.InOrder(output, "scene: ExWorld1_Lvl2", "Txt_Desc: Yo-yo");
 		Assert.DoesNotContain("screen: DialogGUI", output);
 		Assert.True(Saved(dataPath).IsToyFound(1, 2));
 	}
@@ -87,7 +76,7 @@ public class PickupTests
 		string output = Game.Run(Level + "click 64 64;frames 40;click Pop_Action;frames 5;click Cont_Obtention_Obj;frames 20;"
 			+ "click Inv_Box;frames 40;click Pop_Action;frames 5;key Space;frames 20;show;click 192 64;frames 30;click Pop_Action;frames 5;key Space;"
 			+ "frames 20;show;click Cont_Slot1;show;click Cont_Slot1;show;click Inv_Drop_G;frames 40;click Pop_Action;frames 5;key Space");
-		InOrder(output, bar, "sound: FX_GUI_OBJECT_OBTENTION", bar, "Txt_Icon1: Inv_Box_Off", "Txt_Icon1: Inv_Box_On",
+		Game.InOrder(output, bar, "sound: FX_GUI_OBJECT_OBTENTION", bar, "Txt_Icon1: Inv_Box_Off", "Txt_Icon1: Inv_Box_On",
 			"error: No data for object : Inv_Drop_G");
 		Assert.DoesNotContain("Txt_Icon3", output);
 	}
@@ -97,7 +86,7 @@ public class PickupTests
 	{
 		string output = Game.Run(Level + "click 64 448;frames 30;show;click Cont_Dialog;show;key Space;show;key Return;frames 10;where Perso;"
 			+ "click 192 384;frames 30;click 64 448;frames 30;where Perso;show");
-		InOrder(output, "Txt_Face: Scientist\n  Txt_Quote: Hey! Who let a kid into the lab?", "Txt_Face: Gary\n  Txt_Quote: I am not a kid.",
+		Game.InOrder(output, "Txt_Face: Scientist\n  Txt_Quote: Hey! Who let a kid into the lab?", "Txt_Face: Gary\n  Txt_Quote: I am not a kid.",
 			"Txt_Face: Scientist\n  Txt_Quote: Sure.", "Perso at (32.0, 352.0", "Perso at (32.0, 352.0");
 		Assert.Equal(3, Count(output, "screen: DialogGUI"));
 	}
@@ -107,7 +96,7 @@ public class PickupTests
 	{
 		string output = Game.Run(Level + "where Pop_Look;click 192 640;frames 40;where Pop_Look;click Pop_Look;show;key Return;click 192 384;frames 40;"
 			+ "where Pop_Look;click 192 640;frames 40;click Pop_Look;show");
-		InOrder(output, "no active object: Pop_Look", "Pop_Look at (96.0, 488.0", "Txt_Quote: This door is locked. I need a security card.",
+		Game.InOrder(output, "no active object: Pop_Look", "Pop_Look at (96.0, 488.0", "Txt_Quote: This door is locked. I need a security card.",
 			"no active object: Pop_Look", "Txt_Quote: This door is locked. I need a security card.");
 	}
 
@@ -116,7 +105,7 @@ public class PickupTests
 	{
 		string output = Game.Run(Level + "click 64 320;frames 20;show Cont_Slots;drag -100 0;where GameCamera;frames 90;show Cont_Slots;"
 			+ "drag -100 0;where GameCamera;click 192 384;frames 30;click 64 320;frames 30;show Cont_Slots");
-		InOrder(output, "no active object: Cont_Slots", "GameCamera at (0.0, 128.0", "Cont_Slots: Cont_Slot1", "GameCamera at (50.0, 128.0",
+		Game.InOrder(output, "no active object: Cont_Slots", "GameCamera at (0.0, 128.0", "Cont_Slots: Cont_Slot1", "GameCamera at (50.0, 128.0",
 			"Cont_Slots: Cont_Slot1");
 	}
 
@@ -125,7 +114,7 @@ public class PickupTests
 	{
 		// 240 frames: the level's music has faded in
 		string output = Game.Run(Level + "frames 240;click 384 640;frames 40;show;frames 30;show;click 192 384;frames 40;click 384 640;frames 40");
-		InOrder(output, "sound: FX_IG_SECRET_ROOM", "MUSIC_WORLD_1 0.30", "MUSIC_WORLD_1 1.00");
+		Game.InOrder(output, "sound: FX_IG_SECRET_ROOM", "MUSIC_WORLD_1 0.30", "MUSIC_WORLD_1 1.00");
 		Assert.Equal(1, Count(output, "sound: FX_IG_SECRET_ROOM"));
 	}
 
@@ -134,7 +123,7 @@ public class PickupTests
 	{
 		string output = Game.Run(Continue + "key Return;frames 40;click 64 448;frames 30;show;key Return;click 256 512;frames 40;click Pop_Action;"
 			+ "frames 5;show;key Space;show", SaveWith(p => p.OnFinishedLevel(1, 1)), "French");
-		InOrder(output, "scene: ExWorld1_Lvl2", "Txt_Quote: Encore toi ? C'est le deuxième labo !", "Txt_Desc: Balle en caoutchouc",
+		Game.InOrder(output, "scene: ExWorld1_Lvl2", "Txt_Quote: Encore toi ? C'est le deuxième labo !", "Txt_Desc: Balle en caoutchouc",
 			"Txt_Quote: Je l'ai !");
 	}
 }
