@@ -17,9 +17,7 @@ namespace UnityEngine
 		/// <summary>Unit vector, or zero for a (nearly) zero vector.</summary>
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Math.Clamp(t, 0f, 1f); return a + (b - a) * t; }
 		/// <summary>Unsigned angle in degrees (0..180).</summary>
 		public static float Angle(Vector2 from, Vector2 to) { return Vector3.Angle(from, to); }
 
