@@ -20,7 +20,7 @@ public class GameParameters
 	public float m_VCRadius3 = 300;					// far band inside m_VCAngle2: suspicion
 	public float m_VCAngle1 = 60;
 	public float m_VCAngle2 = 90;
-	public float m_VCOffset = 0;					// cone apex ahead of the guard; suspicion narrows the far band by it, so a guard that walked toward the player would lose it at once and see it again
+	public float m_VCOffset = 0;					// cone apex ahead of the guard (0: at the guard)
 	public float m_VCBoxRadius = 48;				// a box hides no one closer than this
 	public float m_VCSuspiciousDuration = 2;		// far sighting that ends in game over
 	public float m_VCRestartDuration = 3;			// out of sight before suspicion ends

@@ -468,7 +468,8 @@ public class MovingObject : MonoBehaviour, IStateObject
 	{
 		m_Action = null;
 		Orient(angle);
-		PlayClip(ClipName(action));
+		// the actions have no box or crawl clips of their own
+		PlayClip(action + "_" + ClipAngle().ToString("000"));
 		AwaitClipEnd(eventName);
 	}
 

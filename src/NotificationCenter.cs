@@ -2,7 +2,8 @@
  * Delivers named notifications to the components that observe them. PostNotification calls, on
  * each observer of that name, the method of the same name (private, protected or inherited), with
  * the Notification as its argument when it takes one. Delivery is synchronous and ignores
- * `enabled`, but, as with SendMessage, an observer on an inactive object gets nothing. A component observes a name once however often it registers. Observers destroyed by
+ * `enabled`, but, as with SendMessage, an observer on an inactive object gets nothing. A component
+ * observes a name once however often it registers. Observers destroyed by
  * scene loads are skipped and forgotten. A post reaches the observers registered when it started,
  * so handlers may add or remove observers.
  */
