@@ -1,13 +1,15 @@
 // The duct: its entry in the room's south-west, and in the duct's north-west the go-down opening and the weak spot
 // (the duct hides when the player leaves it and shows again when it climbs in). World positions, all shaded by Wall_1
 // from the guard's post: entry (128,128), the player taken from there to the duct at (160,160); go-down (64,160),
-// taken from there to the room at (96,141); weak spot (16,184), falls from (40,160) to the room at (48,101).
+// taken from there to the room at (96,141); weak spot (16,184), falls from (40,160) to the room at (48,101); the
+// level's exit, a trigger square of 48 at the duct's east end (544,96).
 using UnityEngine;
 
 public static partial class Scenes
 {
 	/// <summary>"DuctEntry" under the room's Objects, "GoDown" and "WeakSpot" under the duct's, the fall clip
-	/// "WeakSpotFall" in the room and the duct's art "DuctRender" (shown while the player is in the duct).</summary>
+	/// "WeakSpotFall" in the room, the duct's art "DuctRender" (shown while the player is in the duct) and the exit
+	/// "EndLevelTrigger" under the duct's Triggers.</summary>
 	static void Ducts(GameObject room, GameObject duct)
 	{
 		Floor roomFloor = room.GetComponent<Floor>();
@@ -42,6 +44,8 @@ public static partial class Scenes
 		fall.m_FloorToGo = roomFloor;
 		fall.m_FloorToHide = ductFloor;
 		fall.m_RenderDataToHide = render;
+
+		Area<EndLevelTrigger>(ductFloor, "EndLevelTrigger", 544, 96);
 	}
 
 	/// <summary>A 32 x 32 sprite under the floor's "Objects" with its interactive zone (sprite-local, from (x0, y0) to

@@ -1,7 +1,8 @@
 /*
  * Runs one level: its world and level numbers (from the scene name "ExWorld{w}_Lvl{l}"), the
  * checkpoint, the cutscene and game-over states, and the toy of the level, which goes into the
- * current profile and is saved when found.
+ * current profile and is saved when found, as the level is when finished; then the level selection
+ * shows its end-of-level animation toward the next level.
  */
 using UnityEngine;
 using System.Collections;
@@ -30,6 +31,7 @@ public class GameManager : MonoBehaviour
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnDisplayScreen");
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnGamePreReset");
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnToyFound");
+		NotificationCenter.DefaultCenter.AddObserver(this, "OnLevelFinished");
 	}
 
 	public bool CheckPointTriggered()
@@ -97,5 +99,25 @@ public class GameManager : MonoBehaviour
 	{
 		StaticSave.GetCurrentProfile().OnToyFound(m_CurrentWorld, m_CurrentLevel);
 		StaticSave.Save();
+	}
+
+	/// <summary>
+	/// The level selection takes 0-based numbers: this level's next is (world - 1, level), and after a
+	/// world's last level the next world's first.
+	/// </summary>
+	private void OnLevelFinished()
+	{
+		StaticSave.GetCurrentProfile().OnFinishedLevel(m_CurrentWorld, m_CurrentLevel);
+		StaticSave.Save();
+
+		Hashtable data = new Hashtable();
+		data.Add("world", m_CurrentLevel == Profile.LEVELS_PER_WORLD ? m_CurrentWorld : m_CurrentWorld - 1);
+		data.Add("level", m_CurrentLevel == Profile.LEVELS_PER_WORLD ? 0 : m_CurrentLevel);
+		data.Add("isInMenuScene", false);
+		data.Add("progressAnim", true);
+		NotificationCenter.DefaultCenter.PostNotification(this, "OnSetLevelSelectionParameters", data);
+
+		data.Add("screenID", GUIManager.GUIType.LevelSelectionGUI);
+		NotificationCenter.DefaultCenter.PostNotification(this, "OnDisplayScreen", data);
 	}
 }

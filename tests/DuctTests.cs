@@ -9,7 +9,7 @@ public class DuctTests
 {
 	// the view dragged down to the entry (128,128), a click on it walks the player there, its action icon climbs in; in the
 	// duct the camera centres the player at (160,160): a click at pixel (512,384) + 2 * offset crawls there
-	const string ClimbIn = "drag 0 300;click DuctEntry;frames 75;click Pop_Action;frames 25";
+	internal const string ClimbIn = "drag 0 300;click DuctEntry;frames 75;click Pop_Action;frames 25";
 	const string ToWeakSpot = "click 254 382";	// (32,160): falls at (40,160), in the weak spot
 
 	static void CameraOn((float x, float y) camera, (float x, float y) player)

@@ -10,10 +10,10 @@ public class MenuTests
 	// the title is over and the menu open
 	const string Menu = "frames 215;key Return;frames 20;";
 	// slot 1 of the continue list: level selection at the level reached
-	const string Continue = Menu + "click Cont_Continuer;click Slot_1;frames 20;";
+	internal const string Continue = Menu + "click Cont_Continuer;click Slot_1;frames 20;";
 
 	/// <summary>A data folder whose save file holds profile 1 (slot 1) made by fill.</summary>
-	static string SaveWith(Action<Profile> fill)
+	internal static string SaveWith(Action<Profile> fill)
 	{
 		string dataPath = Game.NewDataFolder();
 		StaticSave.s_SaveData = new SaveData();
@@ -23,7 +23,7 @@ public class MenuTests
 		return dataPath;
 	}
 
-	static SaveData Saved(string dataPath)
+	internal static SaveData Saved(string dataPath)
 	{
 		StaticSave.Load(Path.Combine(dataPath, "SaveData.ngo"));
 		return StaticSave.s_SaveData;
