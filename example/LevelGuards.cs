@@ -1,13 +1,14 @@
-// The room's guard: its patrol east of Wall_1 (it waits at its first nav point looking at the wall), two donuts
-// lying behind that wall at (192,224) and (192,288), and a checkpoint north of the pillar's west (64,512) that
-// unlocks Zone_East.
+// The room's guard: its patrol east of Wall_1 (it waits at its first nav point looking at the wall), its toilet in the
+// room's south-east (544,64) where a laxative donut sends it, three donuts lying behind that wall at (192,224),
+// (192,288) and (192,352) (the laxative one), and a checkpoint north of the pillar's west (64,512) that unlocks
+// Zone_East.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The guard "Guard" under the room's PlayerLayer, the donuts "Inv_Donut" and "Inv_RadioactiveDonut", the
-	/// checkpoint "CheckPoint".</summary>
+	/// <summary>The guard "Guard" under the room's PlayerLayer, its "Toilet" under the room's Objects, the donuts
+	/// "Inv_Donut", "Inv_RadioactiveDonut" and "Inv_LaxativeDonut", the checkpoint "CheckPoint".</summary>
 	static void Guards(GameObject room)
 	{
 		GameObject guard = Get(room, "PlayerLayer/Guard");
@@ -16,6 +17,10 @@ public static partial class Scenes
 		guard.AddComponent<Item>();
 		guard.AddComponent<VisionCone>().m_DisplayCone = true;
 		guard.AddComponent<SecurityAgent>();
+		GameObject toilet = Sprite(room, "Objects/Toilet");
+		toilet.transform.position = new Vector3(544, 64, 0);
+		toilet.renderer.size = new Vector3(32, 32, 0);
+		guard.AddComponent<LaxativeSensibility>().m_ToiletPosition = toilet.transform.position;
 		tk2dAnimatedSprite sprite = Animated(guard, new[] { "Stand_", "Walk_", "Stunned_", "Sick-Stand_000" },
 			"Surprised_", "Eating_000", "Eating2_000", "Sick_000");
 		Clip(guard, "Character_Pop", 0.5f);
@@ -32,6 +37,7 @@ public static partial class Scenes
 
 		GuardDonut(room, "Inv_Donut", 192, 224);
 		GuardDonut(room, "Inv_RadioactiveDonut", 192, 288);
+		GuardDonut(room, "Inv_LaxativeDonut", 192, 352);
 
 		GameObject checkPoint = Get(room, "Triggers/CheckPoint");
 		checkPoint.transform.position = new Vector3(64, 512, 0);

@@ -13,6 +13,7 @@ public class GameParameters
 	// Security agents
 	public float m_SARadioactiveStunTime = 5;		// stunned after the radioactive donut
 	public float m_SARadioactivePostStunTime = 1;	// wait after the stun before patrolling again
+	public float m_SALaxativeToiletTime = 5;		// stays at the toilet after the laxative donut
 
 	// Vision cones
 	public float m_VCRadius1 = 100;					// close half-disc: seen at any angle in front

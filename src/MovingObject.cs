@@ -166,7 +166,8 @@ public class MovingObject : MonoBehaviour, IStateObject
 	}
 
 	/// <summary>
-	/// Walks the path (grid units) from its first point; at its end a guard's NavPath is told.
+	/// Walks the path (grid units) from its first point; at its end a guard's NavPath is told (its
+	/// LaxativeSensibility instead on a walk to the toilet).
 	/// Nothing happens while the moving ability is off or the player acts.
 	/// </summary>
 	public void Move(GridPath path)
@@ -425,6 +426,13 @@ public class MovingObject : MonoBehaviour, IStateObject
 		{
 			GetComponent<SecurityAgent>().StartEatDonut();
 			AwaitClipEnd(null);
+			return;
+		}
+		LaxativeSensibility laxative = GetComponent<LaxativeSensibility>();
+		if (laxative != null && laxative.IsGoingToToilet())
+		{
+			// at the toilet, off its patrol
+			laxative.OnToiletReached();
 			return;
 		}
 		NavPath navPath = GetComponent<NavPath>();
