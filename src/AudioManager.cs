@@ -177,6 +177,7 @@ public class AudioManager : MonoBehaviour
 	void ChangeMusic(int index)
 	{
 		m_FadeOutTimer = 0.0f;
+		m_FadeInTimer = -1.0f;
 		
 		m_CurrentMusicSource = (m_CurrentMusicSource + 1) % 2;
 		m_MusicSource[m_CurrentMusicSource].clip = m_MusicClips[index];
