@@ -99,6 +99,10 @@ public static partial class Scenes
 		GUIScreen screen = menu.GetComponent<GUIScreen>();
 		Clip(menu, "Title_part1", 2.5f, screen, (0.5f, "Play22Sound"), (1f, "PlayLetterSound"), (1.5f, "PlayGarySound"), (2.5f, "PressStart"));
 		Clip(menu, "Title_part2", 1f, screen);
+		// what the title clips animate: the menu is out of reach from the title's start until part 2 brings it in
+		menu.AddComponent<TitleMenu>();
+		menu.animation.GetClip("Title_part1").AddEvent(0, "ShowMenu", "off");
+		menu.animation.GetClip("Title_part2").AddEvent(0, "ShowMenu", "on");
 		Sprite(menu, "Cont_Title");
 		Text(Box(menu, "Cont_txt/Cont_PressStart"), "Txt_TouchScreen");
 
@@ -125,6 +129,15 @@ public static partial class Scenes
 		}
 		Text(slots, "Cont_InfosNewGame/Txt_InfosNewGame");
 		Text(slots, "Cont_InfosLoadGame/Txt_InfosLoadGame");
+	}
+
+	/// <summary>Shows or hides the main menu's entries, as the title clips would.</summary>
+	class TitleMenu : MonoBehaviour
+	{
+		void ShowMenu(string shown)
+		{
+			transform.Find("Cont_Menu_Principal").gameObject.SetActive(shown == "on");
+		}
 	}
 
 	/// <summary>The intro pages belong to the menus scene: IntroGUI attaches itself to the GUI's MiddleCenter, and
