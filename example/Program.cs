@@ -12,7 +12,14 @@ public static class Program
 			Host.DataPath = dataPath;
 		string language = Environment.GetEnvironmentVariable("GAME_LANGUAGE");
 		if (!string.IsNullOrEmpty(language))
-			Host.Language = Enum.Parse<SystemLanguage>(language, true);
+		{
+			if (!Enum.TryParse(language, true, out SystemLanguage known))
+			{
+				Console.Error.WriteLine("GAME_LANGUAGE: unknown language " + language + "; it takes " + string.Join(", ", Enum.GetNames<SystemLanguage>()));
+				Environment.Exit(1);
+			}
+			Host.Language = known;
+		}
 
 		Scenes.Register();
 		Host.LoadFirstScene("SplashScreen");
