@@ -184,6 +184,7 @@ public class FallInteraction : InteractionBase , IStateObject
             m_BrokenVersion.renderer.enabled = false;
         }
         m_QuestionIcon.gameObject.SetActive(false);
+        m_FloorToHide.gameObject.SetActive(true);
 
         m_Broken = false;
         m_FallTimer = -1.0f;
@@ -220,6 +221,7 @@ public class FallInteraction : InteractionBase , IStateObject
         }
 
         m_QuestionIcon.gameObject.SetActive(false);
+        m_FloorToHide.gameObject.SetActive(true);
 
         m_IsActive = false;
         OnEnableInteractions();

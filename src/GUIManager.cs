@@ -54,8 +54,8 @@ public class GUIManager : MonoBehaviour , IInputListener
 
 	private void Start()
 	{
-		ReplaceTexts(gameObject);
 		OnLevelWasLoaded(0);
+		ReplaceTexts(gameObject);
 	}
 
 	private void OnLevelWasLoaded(int level)

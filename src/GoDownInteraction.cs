@@ -148,6 +148,7 @@ public class GoDownInteraction : InteractionBase , IStateObject
     {
         renderer.enabled = true;
         m_GoDownAnimation.gameObject.SetActive(false);
+        m_FloorToHide.gameObject.SetActive(true);
         m_RenderDataToHide.SetActive(false);
         m_ActivateInteractionIcon.DeActivate();
         m_GoDown = false;
@@ -160,6 +161,7 @@ public class GoDownInteraction : InteractionBase , IStateObject
         renderer.enabled = true;
 
         m_GoDownAnimation.gameObject.SetActive(false);
+        m_FloorToHide.gameObject.SetActive(true);
         m_RenderDataToHide.SetActive(false);
         m_ActivateInteractionIcon.DeActivate();
         m_GoDown = false;

@@ -1,14 +1,13 @@
 /*
  * The walk and sight grid of a floor, in cells of CELL_SIZE (32) world units. Grid units are
- * world / 32 from the world origin (RaycastGrid's ray walk and SecurityAgent's donut / 32 expect
- * that); the grid spans m_Width x m_Height cells from there, set by the level. Its crosses are the
- * points of whole grid coordinates.
+ * world / 32 from the world origin (SecurityAgent's donut / 32 expects that); the grid spans
+ * m_Width x m_Height cells from there, set by the level. Its crosses are the points of whole grid
+ * coordinates.
  * At Awake it takes the collider (BoxCollider, or MeshCollider whose even vertices make the
  * outline) of every active Item with m_IsOccluder under its Floor (the Grid's parent) as an
  * occluder; Item.ActivateOccluders turns it off and on. Occluders block sight and walking: paths go
  * over the free crosses (not inside an occluder), by moves to the 8 neighbours that cross no
- * occluder edge. Keep occluder edges off the 32 unit lines and their sides under 20 cells
- * (RaycastGrid files a segment in 20 cells at most).
+ * occluder edge. Keep occluder edges off the 32 unit lines.
  */
 using System;
 using System.Collections.Generic;

@@ -49,7 +49,11 @@ public class IconDizzy : BaseIcon
 		if (m_CurrentTime >= 0)
 		{
 			m_CurrentTime +=m_TimeManager.GetDeltaTime();
-			if ((m_CurrentTime >= m_TotalTime * 0.75f) && (m_StarCount > 1))
+			if (m_CurrentTime >= m_TotalTime)
+			{
+				DeActivate();
+			}
+			else if ((m_CurrentTime >= m_TotalTime * 0.75f) && (m_StarCount > 1))
 			{
 				m_StarCount --;
 				ChangeStarCount();

@@ -484,7 +484,7 @@ public class Inventory : MonoBehaviour,IStateObject
 	/// </summary>
 	public void CommitItemRemoval()
 	{
-		int emptyItemIdx = 0;
+		int emptyItemIdx = -1;
 		for (int i = 0; i < 3; ++i)
 		{
 			if (m_Items[i].m_Name == "None")
@@ -492,6 +492,12 @@ public class Inventory : MonoBehaviour,IStateObject
 				emptyItemIdx = i;
 				break;
 			}
+		}
+		
+		// No empty slot: nothing to compress
+		if (emptyItemIdx == -1)
+		{
+			return;
 		}
 		
 		// Pushing all the items

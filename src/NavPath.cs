@@ -256,8 +256,7 @@ public class NavPath : MonoBehaviour, IStateObject
 			}
 			else
 			{
-				// stay here
-				ActOnNavPoint(0);
+				// stay here: Update acts on it again
 			}
 		}
 	}

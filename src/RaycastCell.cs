@@ -260,7 +260,7 @@ public class RaycastZone
 	public static RaycastZone CreateFromMeshCollider( MeshCollider collider )
 	{
 		Mesh mesh = collider.sharedMesh;
-		RaycastZone zone = new RaycastZone( mesh.vertices.Length/2 );
+		RaycastZone zone = new RaycastZone( (mesh.vertices.Length+1)/2 );
 		Vector2 start = Vector2.zero;
 		Vector2 end = Vector2.zero;
 		int i = 0;
@@ -431,20 +431,20 @@ public class Raycaster
 			
 			if ( m_Dir.x < 0 )
 			{
-				m_TMaxX = ( m_GridPos.x * m_Grid.GetCellWidth() - m_PosStart.x )/m_Dir.x;
+				m_TMaxX = ( m_GridPos.x * m_Grid.GetCellWidth() + m_Grid.m_Position.x - m_PosStart.x )/m_Dir.x;
 			}
 			else
 			{
-				m_TMaxX = ( (m_GridPos.x+1) * m_Grid.GetCellWidth() - m_PosStart.x )/m_Dir.x;
+				m_TMaxX = ( (m_GridPos.x+1) * m_Grid.GetCellWidth() + m_Grid.m_Position.x - m_PosStart.x )/m_Dir.x;
 			}
 			
 			if ( m_Dir.y < 0 )
 			{
-				m_TMaxY = ( m_GridPos.y * m_Grid.GetCellHeight() - m_PosStart.y )/m_Dir.y;
+				m_TMaxY = ( m_GridPos.y * m_Grid.GetCellHeight() + m_Grid.m_Position.y - m_PosStart.y )/m_Dir.y;
 			}
 			else
 			{
-				m_TMaxY = ( (m_GridPos.y+1) * m_Grid.GetCellHeight() - m_PosStart.y )/m_Dir.y;
+				m_TMaxY = ( (m_GridPos.y+1) * m_Grid.GetCellHeight() + m_Grid.m_Position.y - m_PosStart.y )/m_Dir.y;
 			}
 			
 			m_ReachedX = false;
@@ -690,7 +690,7 @@ public class RaycastGrid
 
 		int count = 0;
 
-		while ( cell != null && count < 20 )
+		while ( cell != null && count < m_Width + m_Height )
 		{
 			count++;
 
@@ -709,7 +709,7 @@ public class RaycastGrid
 		
 		int count = 0;
 		
-		while ( cell != null && count < 20 )
+		while ( cell != null && count < m_Width + m_Height )
 		{
 			count++;
 			

@@ -210,6 +210,7 @@ public class SecurityAgent : MonoBehaviour, IStateObject
 						Hashtable args = new Hashtable();
 						args.Add("donut", donut.m_DonutTransform.gameObject);
 						NotificationCenter.DefaultCenter.PostNotification(this,"OnDonutDetected",args);
+						break;
 					}
 					else
 					{

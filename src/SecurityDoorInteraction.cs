@@ -119,7 +119,7 @@ public class SecurityDoorInteraction : InteractionBase, IStateObject
         m_CloseDoorAnim.gameObject.SetActive(false);
 
         // Add opened value
-        if (m_AreaValue < 0)
+        if (m_AreaValue != 0)
         {
             Hashtable ht = new Hashtable();
             ht.Add("value", m_AreaValue);

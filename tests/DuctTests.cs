@@ -49,9 +49,9 @@ public class DuctTests
 		Assert.DoesNotContain("error:", output);
 	}
 
-	/// <summary>In this process, to see the inventory bar (off in the duct) and the weak spot's renderers: broken by the
-	/// fall, whole again after a retry (posted as the game over's retry button does), and still whole back at a checkpoint
-	/// taken after that retry.</summary>
+	/// <summary>In this process, to see the inventory bar (off in the duct), the weak spot's renderers and the duct: broken
+	/// and hidden by the fall, whole and shown again after a retry (posted as the game over's retry button does), and so
+	/// again after another fall, back at a checkpoint taken before it.</summary>
 	[Fact]
 	public void ARetryRestoresTheWeakSpotAlsoForALaterCheckpoint()
 	{
@@ -61,6 +61,7 @@ public class DuctTests
 		Game.Frames(5);
 		Renderer weakSpot = GameObject.Find("WeakSpot").renderer;
 		Renderer broken = weakSpot.transform.Find("Broken").renderer;
+		GameObject duct = GameObject.Find("Duct");
 		InventoryGUI inventory = (InventoryGUI)UnityEngine.Object.FindObjectOfType(typeof(InventoryGUI));
 		Run(ClimbIn);
 		Assert.False(inventory.IsActive());
@@ -68,15 +69,20 @@ public class DuctTests
 		Assert.True(inventory.IsActive());
 		Assert.False(weakSpot.enabled);
 		Assert.True(broken.enabled);
+		Assert.False(duct.activeSelf);
 		NotificationCenter.DefaultCenter.PostNotification(new Component(), "OnRetryLevel");
 		Assert.True(weakSpot.enabled);
 		Assert.False(broken.enabled);
+		Assert.True(duct.activeSelf);
 		Hashtable checkPoint = new Hashtable { { "playerPosition", new Vector3(64, 512, 0) }, { "cameraPosition", new Vector3(256, 448, 0) } };
 		NotificationCenter.DefaultCenter.PostNotification(new Component(), "OnCheckPoint", checkPoint);
+		Run(ClimbIn + ";" + ToWeakSpot + ";frames 120");
+		Assert.False(duct.activeSelf);
 		NotificationCenter.DefaultCenter.PostNotification(new Component(), "OnLoadCheckPoint");
 		Assert.Equal(new Vector3(64, 512, 0), GameObject.Find("Perso").transform.position);
 		Assert.True(weakSpot.enabled);
 		Assert.False(broken.enabled);
+		Assert.True(duct.activeSelf);
 	}
 
 	static void Run(string commands)

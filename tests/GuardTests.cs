@@ -27,6 +27,17 @@ public class GuardTests
 		Game.InOrder(output, "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "Guard at (320.0, 160.0, 0.0) facing 90",
 			"facing 180 playing Walk_180", "facing 302 playing Walk_045", "facing 49 playing Walk_045",
 			"Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "Guard at (320.0, 160.0, 0.0) facing 90", "facing 180 playing Walk_180");
+
+		// in this process: a path of one nav point held 0 s (the watcher's) keeps it there, looking the same way
+		Game.StartHere();
+		Game.Frames(300);
+		Application.LoadLevel("ExWorld1_Lvl1");
+		Game.Frames(5);
+		GameObject watcher = GameObject.Find("Watcher");
+		watcher.GetComponent<NavPath>().m_NavPoints[0].m_Duration = 0;
+		Game.Frames(5);
+		Assert.Equal(new Vector3(16, 632, 0), watcher.transform.position);
+		Assert.Equal("Stand_090", watcher.GetComponent<tk2dAnimatedSprite>().CurrentClip.name);
 	}
 
 	[Fact]
@@ -96,6 +107,36 @@ public class GuardTests
 		Game.InOrder(output, "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090", "IconLayer:\n", "sound: FX_IG_PUT_DONUT",
 			"sound: FX_IG_PNJ_SURPRISED", "IconLayer: Pop_Donut", "sound: FX_IG_PNJ_EATDONUT", "Guard at (288.0, 160.0, 0.0) facing 53 playing Eating_000",
 			"no active object: Inv_Donut", "Guard at (320.0, 160.0, 0.0) facing 90 playing Stand_090");
+
+		// two donuts north of Wall_1 (288,448) and (352,448), seen in one frame as the guard turns north: it goes for the
+		// first, then for the other
+		string two = Game.InLevel("click Inv_RadioactiveDonut;frames 45;click Pop_Action;frames 100;" + TakeDonut + "frames 340;"
+			+ "click 576 640;frames 70;click Cont_Slot1;frames 2;click 704 640;frames 30;click Cont_Slot1;frames 2;click 448 448;"
+			+ string.Concat(Enumerable.Repeat("frames 10;where Guard;", 40)));
+		Game.InOrder(two, "sound: FX_IG_PNJ_SURPRISED", "sound: FX_IG_PNJ_EATDONUT", "Guard at (288.0, 448.0, 0.0) facing 174 playing Eating_000",
+			"sound: FX_IG_PNJ_SURPRISED", "Guard at (352.0, 448.0, 0.0)", "sound: FX_PNJ_ILL");
+	}
+
+	/// <summary>The sight grid: a grid away from the world origin, a side longer than 20 cells, a mesh of odd vertex count.</summary>
+	[Fact]
+	public void TheSightGridFindsTheWallsCrossed()
+	{
+		RaycastGrid grid = new RaycastGrid(new Vector2(1000, 1000), 10, 10, 32, 32);
+		RaycastZone wall = new RaycastZone(1);
+		wall.AddSegment(0, new Vector2(1100, 1080), new Vector2(1100, 1100));
+		grid.AddRaycastZone(wall);
+		Assert.True(grid.Raycast(new Vector2(1010, 1020), new Vector2(1300, 1250)));
+
+		grid = new RaycastGrid(Vector2.zero, 40, 3, 32, 32);
+		wall = new RaycastZone(1);
+		wall.AddSegment(0, new Vector2(16, 48), new Vector2(1264, 48));
+		grid.AddRaycastZone(wall);
+		Assert.True(grid.Raycast(new Vector2(1200, 16), new Vector2(1200, 80)));
+
+		MeshCollider collider = new GameObject("Pentagon").AddComponent<MeshCollider>();
+		collider.sharedMesh = new Mesh { vertices = new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 1), new Vector3(64, 0, 0), new Vector3(64, 0, 1), new Vector3(32, 64, 0) } };
+		RaycastZone pentagon = RaycastZone.CreateFromMeshCollider(collider);
+		Assert.True(pentagon.IsInside(new Vector3(32, 16, 0)));
 	}
 
 	[Fact]

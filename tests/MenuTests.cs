@@ -91,10 +91,11 @@ public class MenuTests
 	[Fact]
 	public void ANewGameOnAnExistingProfileAsksBeforeErasingIt()
 	{
-		string dataPath = SaveWith(p => p.OnFinishedLevel(1, 1));
+		string dataPath = SaveWith(p => { p.OnFinishedLevel(1, 1); p.OnFoundItem("Inv_Donut"); });
 		Game.InOrder(Game.Run(Menu + "click Cont_NouvellePartie;click Slot_1;show;click Bt_Choice1;frames 20;show", dataPath),
 			"Txt_Body: Erase this profile?", "screen: IntroGUI");
 		Assert.Equal(0, Saved(dataPath).GetProfile(0).GetLevelReached());
+		Assert.False(Saved(dataPath).GetProfile(0).IsItemUsed("Inv_Donut"));
 	}
 
 	[Fact]
