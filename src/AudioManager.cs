@@ -337,7 +337,7 @@ public class AudioManager : MonoBehaviour
 	{
 		for(int i = 0 ; i < FX_SOURCES_COUNT ; ++i)
 		{
-	        if(!m_FXSources[i].m_AudioSource.isPlaying)
+	        if(!m_FXSources[i].m_AudioSource.isPlaying && !m_FXSources[i].m_Paused)
 			{
 				return m_FXSources[i];
 			}

@@ -61,7 +61,8 @@ public class IconLoader : MonoBehaviour
 	public GameObject InstantiateIcon(string name)
 	{
 		// Instantiate object
-		Object o = m_Icons[name];
+		Object o;
+		m_Icons.TryGetValue(name, out o);
 		if (o != null)
 		{
 			GameObject g = (GameObject)Instantiate(o);

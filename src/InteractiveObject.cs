@@ -31,11 +31,11 @@ public class InteractiveObject : MonoBehaviour
 		{
 			m_InteractionManager = (InteractionManager)FindObjectOfType(typeof(InteractionManager));
 		}
-		if(m_Floor == null && transform.parent != null)
+		if(m_Floor == null && transform.parent != null && transform.parent.parent != null)
 		{
 			m_Floor = transform.parent.parent.GetComponent<Floor>();
 		}
-		if(m_Floor == null && transform.parent != null)
+		if(m_Floor == null && transform.parent != null && transform.parent.parent != null && transform.parent.parent.parent != null)
 		{
 			m_Floor = transform.parent.parent.parent.GetComponent<Floor>();
 		}
@@ -150,6 +150,7 @@ public class InteractiveObject : MonoBehaviour
 	{
 		m_InteractiveZoneMin += (Vector2)offset;
 		m_InteractiveZoneMax += (Vector2)offset;
+		m_InteractivePoint += (Vector2)offset;
 	}
 	
 	public bool IsActivable()

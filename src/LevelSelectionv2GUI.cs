@@ -112,8 +112,8 @@ public class LevelSelectionv2GUI : GUIScreen
 			newPosition.x = xPos;
 			m_ContGary.position = newPosition;
 
-			// Make the buttons available again
-			if (m_ProgressAnim == true)
+			// Make the buttons available again once the target is reached
+			if (m_ProgressAnim == true && m_TargetPosition == Vector3.zero)
 			{
 				for (int i = 0; i < m_SpecialButtons.Length; ++i)
 					m_SpecialButtons[i].Activate();

@@ -125,7 +125,7 @@ public class RadioactiveBarrelInteraction : InteractionBase, IStateObject
         m_Player = obj;
 
         // Player has the donut
-        if (m_Inventory.HasItem("Inv_Donut"))
+        if (m_Inventory.HasItem("Inv_Donut") && !m_Inventory.HasItem("Inv_RadioactiveDonut"))
         {
             m_ActionIcon.Activate();
             m_ActionClic = true;

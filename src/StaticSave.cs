@@ -69,10 +69,16 @@ public class StaticSave : MonoBehaviour {
             return;
 
 		Stream stream = File.Open(filePath, FileMode.Open);
-		BinaryFormatter formatter = new BinaryFormatter();
-		formatter.Binder = new VersionDeserializationBinder();
-        s_SaveData = (SaveData)formatter.Deserialize(stream);
-		stream.Close();
+		try
+		{
+			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new VersionDeserializationBinder();
+			s_SaveData = (SaveData)formatter.Deserialize(stream);
+		}
+		finally
+		{
+			stream.Close();
+		}
 		// Posted only after a file was actually read, with a throwaway Component as the sender.
 		NotificationCenter.DefaultCenter.PostNotification(new Component(), "OnStaticSaveLoaded");
 	}
