@@ -3,10 +3,6 @@ using UnityEngine;
 [AddComponentMenu("Scripts/GUI/SplashScreenGUI")]
 public class SplashScreenGUI : GUIScreen
 {
-	public SplashScreenGUI()
-	{
-	}
-	
 	public override void Awake()
 	{
 		base.Awake();

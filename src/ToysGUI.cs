@@ -16,10 +16,6 @@ public class ToysGUI : GUIScreen
 	private Vector3 m_TargetPosition;
 	private int m_Offset;
 	
-	public ToysGUI()
-	{
-	}
-	
 	public override void Awake()
 	{
 		this.m_ContToys = base.transform.FindChild("Cont_Toys");
@@ -55,17 +51,17 @@ public class ToysGUI : GUIScreen
 	{
 		if (this.m_TargetPosition != Vector3.zero)
 		{
-			float num = this.m_ContToys.localPosition.x;
-			float num2 = Mathf.Sign(this.m_TargetPosition.x - num);
-			num += num2 * Time.deltaTime * this.m_Speed;
-			if ((num2 < 0f && num < this.m_TargetPosition.x) || (num2 > 0f && num > this.m_TargetPosition.x))
+			float currentPosX = this.m_ContToys.localPosition.x;
+			float sign = Mathf.Sign(this.m_TargetPosition.x - currentPosX);
+			currentPosX += sign * Time.deltaTime * this.m_Speed;
+			if ((sign < 0f && currentPosX < this.m_TargetPosition.x) || (sign > 0f && currentPosX > this.m_TargetPosition.x))
 			{
-				num = this.m_TargetPosition.x;
+				currentPosX = this.m_TargetPosition.x;
 				this.m_TargetPosition = Vector3.zero;
 				this.SetCurrentToyName();
 			}
 			Vector3 localPosition = this.m_ContToys.localPosition;
-			localPosition.x = num;
+			localPosition.x = currentPosX;
 			this.m_ContToys.localPosition = localPosition;
 		}
 	}
@@ -76,14 +72,13 @@ public class ToysGUI : GUIScreen
 		{
 			return;
 		}
-		string text = item;
-		if (text != null)
+		if (item != null)
 		{
-			if (!(text == "Cont_Back"))
+			if (!(item == "Cont_Back"))
 			{
-				if (!(text == "Cont_ArrowL"))
+				if (!(item == "Cont_ArrowL"))
 				{
-					if (text == "Cont_ArrowR")
+					if (item == "Cont_ArrowR")
 					{
 						this.ChangeToy(1);
 						return;
@@ -136,30 +131,30 @@ public class ToysGUI : GUIScreen
 	{
 		for (int i = 0; i < ToysGUI.TOY_COUNT; i++)
 		{
-			int num = i / 4 + 1;
-			int num2 = i % 4 + 1;
-			GameObject gameObject = this.m_Toys[i].FindChild("unlocked").gameObject;
-			GameObject gameObject2 = this.m_Toys[i].FindChild("locked").gameObject;
-			if (StaticSave.GetCurrentProfile().IsToyFound(num, num2))
+			int world = i / 4 + 1;
+			int level = i % 4 + 1;
+			GameObject unlocked = this.m_Toys[i].FindChild("unlocked").gameObject;
+			GameObject locked = this.m_Toys[i].FindChild("locked").gameObject;
+			if (StaticSave.GetCurrentProfile().IsToyFound(world, level))
 			{
-				gameObject.SetActive(true);
-				gameObject2.SetActive(false);
+				unlocked.SetActive(true);
+				locked.SetActive(false);
 			}
 			else
 			{
-				gameObject.SetActive(false);
-				gameObject2.SetActive(true);
+				unlocked.SetActive(false);
+				locked.SetActive(true);
 			}
 		}
 	}
 	
 	private void SetCurrentToyName()
 	{
-		int num = this.m_Offset / 4 + 1;
-		int num2 = this.m_Offset % 4 + 1;
-		if (StaticSave.GetCurrentProfile().IsToyFound(num, num2))
+		int world = this.m_Offset / 4 + 1;
+		int level = this.m_Offset % 4 + 1;
+		if (StaticSave.GetCurrentProfile().IsToyFound(world, level))
 		{
-			string objectID = "Toy_W" + num + "_L" + num2;
+			string objectID = "Toy_W" + world + "_L" + level;
 			this.SetText(this.m_ToyName, this.m_TextManager.GetObjectObtentionDesc(objectID));
 			this.SetText(this.m_Infos, this.m_TextManager.GetMenusText(objectID));
 		}
@@ -172,11 +167,11 @@ public class ToysGUI : GUIScreen
 	
 	private void SetText(GameObject cont, string text)
 	{
-		tk2dTextMesh[] componentsInChildren = cont.GetComponentsInChildren<tk2dTextMesh>();
-		foreach (tk2dTextMesh tk2dTextMesh in componentsInChildren)
+		tk2dTextMesh[] textMeshes = cont.GetComponentsInChildren<tk2dTextMesh>();
+		foreach (tk2dTextMesh textMesh in textMeshes)
 		{
-			tk2dTextMesh.text = text;
-			tk2dTextMesh.Commit();
+			textMesh.text = text;
+			textMesh.Commit();
 		}
 	}
 	
@@ -189,16 +184,16 @@ public class ToysGUI : GUIScreen
 	
 	private void ChangeToy(int offset)
 	{
-		int num = this.m_Offset + offset;
-		if (num < 0 || num >= ToysGUI.TOY_COUNT)
+		int newOffset = this.m_Offset + offset;
+		if (newOffset < 0 || newOffset >= ToysGUI.TOY_COUNT)
 		{
 			SoundHelper.PlayFXSound(this, SoundType.FXSoundType.FX_GUI_ERROR, false);
 			return;
 		}
 		SoundHelper.PlayFXSound(this, SoundType.FXSoundType.FX_GUI_ARROW, false);
-		this.m_Offset = num;
+		this.m_Offset = newOffset;
 		this.m_TargetPosition = this.m_ContToys.position;
-		this.m_TargetPosition.x = this.m_BasePosition.x - (float)this.m_Offset * ToysGUI.TOY_OFFSET;
+		this.m_TargetPosition.x = this.m_BasePosition.x - this.m_Offset * ToysGUI.TOY_OFFSET;
 		this.SetText(this.m_ToyName, string.Empty);
 		this.SetText(this.m_Infos, string.Empty);
 	}
@@ -207,9 +202,9 @@ public class ToysGUI : GUIScreen
 	{
 		this.m_IsActive = false;
 		this.m_Fading = true;
-		Hashtable hashtable = new Hashtable();
-		hashtable.Add("screenID", GUIManager.GUIType.FadeGUI);
-		NotificationCenter.DefaultCenter.PostNotification(this, "OnDisplayScreen", hashtable);
+		Hashtable data = new Hashtable();
+		data.Add("screenID", GUIManager.GUIType.FadeGUI);
+		NotificationCenter.DefaultCenter.PostNotification(this, "OnDisplayScreen", data);
 	}
 	
 	private void OnFadeOutStart()
