@@ -68,8 +68,8 @@ public static partial class Scenes
 	static GameObject Box(GameObject parent, string path)
 	{
 		GameObject go = Get(parent, path);
-		int k = s_Colliders++;
-		go.transform.position = new Vector3(62 + k % 10 * 100, 728 - k / 10 * 60, 0);
+		int index = s_Colliders++;
+		go.transform.position = new Vector3(62 + index % 10 * 100, 728 - index / 10 * 60, 0);
 		go.AddComponent<BoxCollider>().size = new Vector3(80, 40, 10);
 		return go;
 	}

@@ -94,16 +94,16 @@ public class AudioManager : MonoBehaviour
 			ChangeMusic(0);
 		else if(Application.loadedLevelName.Contains("Ex"))
 		{
-			int worldID;
+			int musicIndex;
 			if(level == 21)
-				worldID = 1;
+				musicIndex = 1;
 			else if(level % 5 == 0)
-				worldID = (int)SoundType.MusicSoundType.MUSIC_BOSS;
+				musicIndex = (int)SoundType.MusicSoundType.MUSIC_BOSS;
 			else
-				worldID = level / Profile.LEVELS_PER_WORLD + 1;
+				musicIndex = level / Profile.LEVELS_PER_WORLD + 1;
 			
-			if(m_MusicSource[m_CurrentMusicSource].clip != m_MusicClips[worldID])
-				ChangeMusic(worldID);
+			if(m_MusicSource[m_CurrentMusicSource].clip != m_MusicClips[musicIndex])
+				ChangeMusic(musicIndex);
 		}
 	        
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnPlayFXSound");

@@ -90,12 +90,12 @@ public class BladeLauncher
             if (obj.m_Floor != m_Player.m_CurrentFloor || !interaction.IsActivable())
                 continue;
             Vector2 point = interaction.GetActualInteractivePoint();
-            float distance = (point - (Vector2)m_Player.transform.position).sqrMagnitude;
-            if (distance > selectedSqrMagnitude)
+            float sqrDistance = (point - (Vector2)m_Player.transform.position).sqrMagnitude;
+            if (sqrDistance > selectedSqrMagnitude)
                 continue;
             if (!m_Player.GetGrid().CheckOcclusion(m_Player.transform.position, point))
             {
-                selectedSqrMagnitude = distance;
+                selectedSqrMagnitude = sqrDistance;
                 selected = interaction;
             }
         }

@@ -99,12 +99,12 @@ public class BookLauncher
             SecurityAgent agentCS = vc.GetComponent<SecurityAgent>();
             if (agentCS != null && (agentCS.IsDizzy() || agentCS.IsEatingDonut()))
                 continue;
-            float distance = ((Vector2)(vc.transform.position - m_Player.transform.position)).sqrMagnitude;
-            if (distance > selectedSqrMagnitude)
+            float sqrDistance = ((Vector2)(vc.transform.position - m_Player.transform.position)).sqrMagnitude;
+            if (sqrDistance > selectedSqrMagnitude)
                 continue;
             if (!m_Player.GetGrid().CheckOcclusion(m_Player.transform.position, vc.transform.position))
             {
-                selectedSqrMagnitude = distance;
+                selectedSqrMagnitude = sqrDistance;
                 selected = objMO;
             }
         }

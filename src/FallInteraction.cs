@@ -73,8 +73,8 @@ public class FallInteraction : InteractionBase , IStateObject
 
             m_FallTimer += m_TimeManager.GetSmoothDeltaTime();
             if (m_FallTimer >= 1.0f ) {
-                tk2dAnimatedSprite s = m_Player.GetComponent<tk2dAnimatedSprite>();
-                s.Resume();
+                tk2dAnimatedSprite playerSprite = m_Player.GetComponent<tk2dAnimatedSprite>();
+                playerSprite.Resume();
                 Fall();
                 m_FallTimer = -1.0f;
             }
@@ -85,8 +85,8 @@ public class FallInteraction : InteractionBase , IStateObject
         m_FallTimer = 0.0f;
         m_QuestionIcon.gameObject.SetActive(true);
         m_Player.DisableMovingAbility();
-        tk2dAnimatedSprite s = m_Player.GetComponent<tk2dAnimatedSprite>();
-        s.Pause();
+        tk2dAnimatedSprite playerSprite = m_Player.GetComponent<tk2dAnimatedSprite>();
+        playerSprite.Pause();
 
         SoundHelper.PlayFXSound(this, SoundType.FXSoundType.FX_IG_PIPE_FALL, false);
 

@@ -110,8 +110,8 @@ public abstract class GameCameraBase : MonoBehaviour, IInputListener, IStateObje
 		if (m_ZoneGroup == null)
 		{
 			MovingObject obj = GameObject.Find("Perso").GetComponent<MovingObject>();
-			Floor tmp = obj.GetComponent<MovingObject>().m_CurrentFloor;
-			m_ZoneGroup = tmp.GetComponentInChildren<CameraZoneGroup>();
+			Floor floor = obj.m_CurrentFloor;
+			m_ZoneGroup = floor.GetComponentInChildren<CameraZoneGroup>();
 		}
 
 		// Add camera as notification observer
@@ -292,29 +292,29 @@ public abstract class GameCameraBase : MonoBehaviour, IInputListener, IStateObje
 		{
 			cVector = Vector2.zero;
 
-			Vector2 tmp = m_ZoneGroup.GetCorrectionVector(p0);
-			if (Mathf.Abs(tmp.x) > Mathf.Abs(cVector.x))
-				cVector.x = tmp.x;
-			if (Mathf.Abs(tmp.y) > Mathf.Abs(cVector.y))
-				cVector.y = tmp.y;
+			Vector2 correction = m_ZoneGroup.GetCorrectionVector(p0);
+			if (Mathf.Abs(correction.x) > Mathf.Abs(cVector.x))
+				cVector.x = correction.x;
+			if (Mathf.Abs(correction.y) > Mathf.Abs(cVector.y))
+				cVector.y = correction.y;
 
-			tmp = m_ZoneGroup.GetCorrectionVector(p1);
-			if (Mathf.Abs(tmp.x) > Mathf.Abs(cVector.x))
-				cVector.x = tmp.x;
-			if (Mathf.Abs(tmp.y) > Mathf.Abs(cVector.y))
-				cVector.y = tmp.y;
+			correction = m_ZoneGroup.GetCorrectionVector(p1);
+			if (Mathf.Abs(correction.x) > Mathf.Abs(cVector.x))
+				cVector.x = correction.x;
+			if (Mathf.Abs(correction.y) > Mathf.Abs(cVector.y))
+				cVector.y = correction.y;
 
-			tmp = m_ZoneGroup.GetCorrectionVector(p2);
-			if (Mathf.Abs(tmp.x) > Mathf.Abs(cVector.x))
-				cVector.x = tmp.x;
-			if (Mathf.Abs(tmp.y) > Mathf.Abs(cVector.y))
-				cVector.y = tmp.y;
+			correction = m_ZoneGroup.GetCorrectionVector(p2);
+			if (Mathf.Abs(correction.x) > Mathf.Abs(cVector.x))
+				cVector.x = correction.x;
+			if (Mathf.Abs(correction.y) > Mathf.Abs(cVector.y))
+				cVector.y = correction.y;
 
-			tmp = m_ZoneGroup.GetCorrectionVector(p3);
-			if (Mathf.Abs(tmp.x) > Mathf.Abs(cVector.x))
-				cVector.x = tmp.x;
-			if (Mathf.Abs(tmp.y) > Mathf.Abs(cVector.y))
-				cVector.y = tmp.y;
+			correction = m_ZoneGroup.GetCorrectionVector(p3);
+			if (Mathf.Abs(correction.x) > Mathf.Abs(cVector.x))
+				cVector.x = correction.x;
+			if (Mathf.Abs(correction.y) > Mathf.Abs(cVector.y))
+				cVector.y = correction.y;
 
 			correctionVector += cVector;
 			p0 += cVector;
@@ -498,15 +498,15 @@ public abstract class GameCameraBase : MonoBehaviour, IInputListener, IStateObje
 		Transform target = (Transform)notif.data["playerTransform"];
 		Lock(target);
 
-		Floor tmp = target.GetComponent<MovingObject>().m_CurrentFloor;
-		m_ZoneGroup = tmp.GetComponentInChildren<CameraZoneGroup>();
+		Floor floor = target.GetComponent<MovingObject>().m_CurrentFloor;
+		m_ZoneGroup = floor.GetComponentInChildren<CameraZoneGroup>();
 		m_ProcessZoneCollision = false;
 	}
 
 	private void OnPlayerOutPipe()
 	{
-		Floor tmp = m_LockedTarget.GetComponent<MovingObject>().m_CurrentFloor;
-		m_ZoneGroup = tmp.GetComponentInChildren<CameraZoneGroup>();
+		Floor floor = m_LockedTarget.GetComponent<MovingObject>().m_CurrentFloor;
+		m_ZoneGroup = floor.GetComponentInChildren<CameraZoneGroup>();
 		m_ProcessZoneCollision = true;
 	}
 
@@ -583,12 +583,12 @@ public abstract class GameCameraBase : MonoBehaviour, IInputListener, IStateObje
 		if (m_PreviousState == null)
 			m_PreviousState = new State();
 
-		Vector3 tmp = cameraPos;
-		tmp.x -= m_ScaledResolution.x / 2;
-		tmp.y -= m_ScaledResolution.y / 2;
-		tmp.z = transform.position.z;
+		Vector3 position = cameraPos;
+		position.x -= m_ScaledResolution.x / 2;
+		position.y -= m_ScaledResolution.y / 2;
+		position.z = transform.position.z;
 
-		m_PreviousState.m_Position = tmp;
+		m_PreviousState.m_Position = position;
 		m_PreviousState.m_Zone = m_CurrentZone;
 		m_PreviousState.m_IsLocked = m_IsLocked;
 	}

@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour
 		return StaticSave.GetCurrentProfile().IsToyFound(m_CurrentWorld, m_CurrentLevel);
 	}
 
-	public bool m_IsGameOverDisplayed()
+	public bool IsGameOverDisplayed()
 	{
 		return m_GameOverDisplayed;
 	}

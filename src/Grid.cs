@@ -60,10 +60,10 @@ public class Grid : MonoBehaviour
 			for (int y = 0; y < m_Height; y++)
 			{
 				Vector2 point = new Vector2(x, y);
-				float distance = (point - target).sqrMagnitude;
-				if (distance < best && IsFreeCross(x, y))
+				float sqrDistance = (point - target).sqrMagnitude;
+				if (sqrDistance < best && IsFreeCross(x, y))
 				{
-					best = distance;
+					best = sqrDistance;
 					cross = point;
 				}
 			}

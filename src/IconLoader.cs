@@ -61,19 +61,19 @@ public class IconLoader : MonoBehaviour
 	public GameObject InstantiateIcon(string name)
 	{
 		// Instantiate object
-		Object o;
-		m_Icons.TryGetValue(name, out o);
-		if (o != null)
+		Object prefab;
+		m_Icons.TryGetValue(name, out prefab);
+		if (prefab != null)
 		{
-			GameObject g = (GameObject)Instantiate(o);
-			g.transform.parent = m_IconLayer.transform;
+			GameObject icon = (GameObject)Instantiate(prefab);
+			icon.transform.parent = m_IconLayer.transform;
 			
-			if (g.collider != null)
+			if (icon.collider != null)
 			{
-				m_InteractionManager.AddIconCollider(g.collider);
+				m_InteractionManager.AddIconCollider(icon.collider);
 			}
 			
-			return g;
+			return icon;
 		}
 		
 		Debug.LogError("Pop " + name + " not loaded!!");
@@ -89,10 +89,10 @@ public class IconLoader : MonoBehaviour
 		
 		foreach (string name in m_IconPrefabsNames)
 		{
-			Object o = Resources.Load(m_IconFolder + name);
-			if (o != null)
+			Object prefab = Resources.Load(m_IconFolder + name);
+			if (prefab != null)
 			{
-				m_Icons.Add(name, o);
+				m_Icons.Add(name, prefab);
 			}
 			else
 			{

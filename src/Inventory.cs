@@ -72,8 +72,8 @@ public class Inventory : MonoBehaviour,IStateObject
 	
 		if (m_Player == null)
 		{
-			GameObject gameObject = GameObject.Find("Perso");
-			m_Player = gameObject.GetComponent<MovingObject>();
+			GameObject playerObject = GameObject.Find("Perso");
+			m_Player = playerObject.GetComponent<MovingObject>();
 		}
 		
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnAddItemToInventory");
@@ -237,43 +237,43 @@ public class Inventory : MonoBehaviour,IStateObject
 	/// </param>
 	private void OnAddItemToInventory(NotificationCenter.Notification notif)
 	{
-		string name = (string)notif.data["itemName"];
+		string itemName = (string)notif.data["itemName"];
 		
 		InventoryData data;
-		m_InventoryDatas.TryGetValue(name, out data);
+		m_InventoryDatas.TryGetValue(itemName, out data);
 		
 		if (data == null)
 		{
-			Debug.LogError("No data for object : " + name);
+			Debug.LogError("No data for object : " + itemName);
 			return;
 		}
 		
 		// Each time we add an item to the inventory, we save the game to keep the item
-		StaticSave.GetCurrentProfile().OnFoundItem(name);
+		StaticSave.GetCurrentProfile().OnFoundItem(itemName);
 		StaticSave.Save();
 		
 		// Check if it is a donut ...
-		if (IsDonutItem(name))
+		if (IsDonutItem(itemName))
 		{
 			m_Floor = m_Player.m_CurrentFloor;
 			m_Grid = m_Floor.GetComponentInChildren<Grid>();
 		}
 		
 		// Projectile
-		if (m_ProjectileLauncher.IsActivated() == false && name == "Inv_Projectile")
+		if (m_ProjectileLauncher.IsActivated() == false && itemName == "Inv_Projectile")
 		{
 			m_ProjectileLauncher.Activate(true);
 		}
 		
 		
 		// Book
-		if (m_BookLauncher.IsActivated() == false && name == "Inv_Book")
+		if (m_BookLauncher.IsActivated() == false && itemName == "Inv_Book")
 		{
 			m_BookLauncher.Activate(true);
 		}
 		
 		// Blade
-		if (m_BladeLauncher.IsActivated() == false && name == "Inv_Blade")
+		if (m_BladeLauncher.IsActivated() == false && itemName == "Inv_Blade")
 		{
 			m_BladeLauncher.Activate(true);
 		}
@@ -283,7 +283,7 @@ public class Inventory : MonoBehaviour,IStateObject
 		int i;
 		for (i = 0; i < 3; ++i)
 		{
-			if (m_Items[i].m_Name == name)
+			if (m_Items[i].m_Name == itemName)
 			{
 				if (data.m_MaxNumber != -1 && m_Items[i].m_Count < data.m_MaxNumber)
 				{	
@@ -334,7 +334,7 @@ public class Inventory : MonoBehaviour,IStateObject
 		}
 		
 		// Installing the item to the first slot
-		m_Items[0].m_Name = name;
+		m_Items[0].m_Name = itemName;
 		if (data.m_AlwaysActive == true)
 		{
 			m_Items[0].m_CurrentIcon = data.m_ActivationIcon;
@@ -378,13 +378,13 @@ public class Inventory : MonoBehaviour,IStateObject
 	/// </param>
 	private void OnRemoveItemFromInventory(NotificationCenter.Notification notif)
 	{
-		string name = (string)notif.data["itemName"];
+		string itemName = (string)notif.data["itemName"];
 		InventoryData data;
-		m_InventoryDatas.TryGetValue(name, out data);
+		m_InventoryDatas.TryGetValue(itemName, out data);
 		
 		if (data == null)
 		{
-			Debug.LogError("No data for object : " + name);
+			Debug.LogError("No data for object : " + itemName);
 			return;
 		}
 		
@@ -392,7 +392,7 @@ public class Inventory : MonoBehaviour,IStateObject
 		// Check if the item exists in the current inventory
 		for (int i = 0; i < 3; ++i)
 		{
-			if (m_Items[i].m_Name == name)
+			if (m_Items[i].m_Name == itemName)
 			{
 				// Decrease the number of this item
 				if (data.m_MaxNumber != -1 )
@@ -426,21 +426,21 @@ public class Inventory : MonoBehaviour,IStateObject
 	/// </param>
 	private void OnInventoryItemClicked(NotificationCenter.Notification notif)
 	{
-		string name = (string)notif.data["itemName"];
+		string itemName = (string)notif.data["itemName"];
 		
 		// Projectile : fire a projectile
-		if (name == "Inv_Projectile")
+		if (itemName == "Inv_Projectile")
 		{
 			m_ProjectileLauncher.Fire();
 		}
 		
 		// Book : fire a book
-		if ((name == "Inv_Book")  && (m_BookLauncher.IsEnable()))
+		if ((itemName == "Inv_Book")  && (m_BookLauncher.IsEnable()))
 		{
 			m_BookLauncher.Fire();
 		}
 		
-		if ((name == "Inv_Blade") && (m_BladeLauncher.IsEnable()))
+		if ((itemName == "Inv_Blade") && (m_BladeLauncher.IsEnable()))
 		{
 			m_BladeLauncher.Fire();
 		}
@@ -448,14 +448,14 @@ public class Inventory : MonoBehaviour,IStateObject
 		// Check if the item exists in the current inventory
 		for (int i = 0; i < 3; ++i)
 		{
-			if (m_Items[i].m_Name == name)
+			if (m_Items[i].m_Name == itemName)
 			{
 				// Start the animation
 				InventoryData data;
-				m_InventoryDatas.TryGetValue(name, out data);
+				m_InventoryDatas.TryGetValue(itemName, out data);
 				if (data == null)
 				{
-					Debug.LogError("No data for object : " + name);
+					Debug.LogError("No data for object : " + itemName);
 					return;
 				}
 		

@@ -81,10 +81,10 @@ public class ObjectObtentionGUI : GUIScreen
 		}
 
 		string desc = m_TextManager.GetObjectObtentionDesc(objectName);
-		foreach (tk2dTextMesh cmp in m_TextMeshes)
+		foreach (tk2dTextMesh textMesh in m_TextMeshes)
 		{
-			cmp.text = desc;
-			cmp.Commit();
+			textMesh.text = desc;
+			textMesh.Commit();
 		}
 	}
 }

@@ -112,12 +112,12 @@ public class ProjectileLauncher
                 continue;
             objectShootPosition = objTransform.position;
             objectShootPosition.z = 0f;
-            float distance = (objectShootPosition - playerShootPosition).sqrMagnitude;
-            if (distance >= selectedSqrMagnitude)
+            float sqrDistance = (objectShootPosition - playerShootPosition).sqrMagnitude;
+            if (sqrDistance >= selectedSqrMagnitude)
                 continue;
             if (!m_Grid.CheckOcclusion(playerShootPosition, objectShootPosition))
             {
-                selectedSqrMagnitude = distance;
+                selectedSqrMagnitude = sqrDistance;
                 selectedObject = objTransform.gameObject;
             }
         }

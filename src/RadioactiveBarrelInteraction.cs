@@ -50,8 +50,8 @@ public class RadioactiveBarrelInteraction : InteractionBase, IStateObject
             m_ActionLaunched = true;
 
             // Player plays animation
-            Vector3 interactivePoint = renderer.bounds.center;
-            Vector3 playerToSelected = interactivePoint - m_Player.transform.position;
+            Vector3 barrelPosition = renderer.bounds.center;
+            Vector3 playerToSelected = barrelPosition - m_Player.transform.position;
             float angle = Vector2.Angle(playerToSelected, -Vector2.up);
             if (playerToSelected.x > 0)
                 angle = 360 - angle;

@@ -579,11 +579,11 @@ public class RaycastGrid
 	//-----------------------------------------------------
 	public void AddRaycastZone( RaycastZone zone )
 	{
-		Vector2 gridMin = zone.GetMin();
-		Vector2 gridMax = zone.GetMax();
+		Vector2 worldMin = zone.GetMin();
+		Vector2 worldMax = zone.GetMax();
 
-		Vector2 gridCellMin = WorldToGrid( gridMin );
-		Vector2 gridCellMax = WorldToGrid( gridMax );
+		Vector2 gridCellMin = WorldToGrid( worldMin );
+		Vector2 gridCellMax = WorldToGrid( worldMax );
 
 		Vector2 gridPos = Vector2.zero;
 
@@ -612,11 +612,11 @@ public class RaycastGrid
 	//-----------------------------------------------------
 	public void RemoveRaycastZone( RaycastZone zone )
 	{
-		Vector2 gridMin = zone.GetMin();
-		Vector2 gridMax = zone.GetMax();
+		Vector2 worldMin = zone.GetMin();
+		Vector2 worldMax = zone.GetMax();
 		
-		Vector2 gridCellMin = WorldToGrid( gridMin );
-		Vector2 gridCellMax = WorldToGrid( gridMax );
+		Vector2 gridCellMin = WorldToGrid( worldMin );
+		Vector2 gridCellMax = WorldToGrid( worldMax );
 		
 		Vector2 gridPos = Vector2.zero;
 		

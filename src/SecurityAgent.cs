@@ -265,14 +265,14 @@ public class SecurityAgent : MonoBehaviour, IStateObject
 		Quaternion rot = Quaternion.AngleAxis(m_MovingObject.GetAngle(), - Vector3.forward) ;
 		Vector2 normalView =  rot * -Vector2.up;
 		Vector2 vcPosition = (Vector2)transform.position + normalView*GameParameters.Params.m_VCOffset;
-		Vector2 diff2 = (Vector2)pos - vcPosition;
-		float distance = diff2.sqrMagnitude;
-		if (distance <= GameParameters.Params.m_VCRadius3*GameParameters.Params.m_VCRadius3)
+		Vector2 toTarget = (Vector2)pos - vcPosition;
+		float sqrDistance = toTarget.sqrMagnitude;
+		if (sqrDistance <= GameParameters.Params.m_VCRadius3*GameParameters.Params.m_VCRadius3)
 		{
-			float viewAngle = Mathf.Abs(Vector2.Angle (normalView,diff2));
+			float viewAngle = Mathf.Abs(Vector2.Angle (normalView,toTarget));
 			bool visible = false;
 			// in vison one
-			if (viewAngle < 90 && distance <= GameParameters.Params.m_VCRadius1*GameParameters.Params.m_VCRadius1)
+			if (viewAngle < 90 && sqrDistance <= GameParameters.Params.m_VCRadius1*GameParameters.Params.m_VCRadius1)
 			{
 				visible = true;
 			}						

@@ -60,7 +60,7 @@ public class TextManager : MonoBehaviour {
 
 	void Awake () {
 
-		CheckActiveLangugage();
+		CheckActiveLanguage();
 		LoadDialogs(m_DialogFile, ref m_Dialogs);
 		LoadDialogs(m_GlobalDialogFile, ref m_GlobalDialogs);
 		LoadObjectsObtention();
@@ -89,8 +89,8 @@ public class TextManager : MonoBehaviour {
 		{
 			// Each world spans five level slots. For example, world 2, level 3 gives (2-1)*5+3 =
 			// 8, so dialog 4 is stored under "8_4".
-			int worldIndex = (m_GameManager.GetCurrentWorld() - 1) * 5 + m_GameManager.GetCurrentLevel();
-			string fusionID = worldIndex.ToString() + "_" + id.ToString();
+			int levelIndex = (m_GameManager.GetCurrentWorld() - 1) * 5 + m_GameManager.GetCurrentLevel();
+			string fusionID = levelIndex.ToString() + "_" + id.ToString();
 			// The dictionary indexer throws KeyNotFoundException for an unknown key, so every
 			// dialog id requested for a level must exist in the dialog file.
 			Dialog dialog = m_Dialogs[fusionID];
@@ -132,7 +132,7 @@ public class TextManager : MonoBehaviour {
 
 	// Languages
 
-	private void CheckActiveLangugage()
+	private void CheckActiveLanguage()
 	{
 		// Catalan and Basque fall back to Spanish, and any language not listed falls back to
 		// English.

@@ -16,9 +16,9 @@ public class TinyXmlReader
 	public TinyXmlReader(string newXmlString) {
 		xmlString = newXmlString;
 	}
-	private int IndexOf(char _c , int _i){
-		for (int i=_i;i<xmlString.Length;i++)
-			if (xmlString[i]==_c)
+	private int IndexOf(char c, int startIndex){
+		for (int i=startIndex;i<xmlString.Length;i++)
+			if (xmlString[i]==c)
 				return i;
 		return -1;
 	}

@@ -96,21 +96,21 @@ public class VisionCone : MonoBehaviour, IStateObject
 		
 		Material lineMaterial = (Material)Resources.Load("PathMaterial");
 		
-		GameObject obj = new GameObject();
-		m_LineRender1 = obj.AddComponent<LineRenderer>();
+		GameObject lineObject1 = new GameObject();
+		m_LineRender1 = lineObject1.AddComponent<LineRenderer>();
 		m_LineRender1.material = lineMaterial;
 		// Reading renderer.material makes a per-renderer copy, so the two tints do not overwrite
 		// each other on the shared PathMaterial.
 		m_LineRender1.material.color = new Color(1,0,0,0.5f);
 		m_LineRender1.SetWidth(3,3);
-		obj.transform.parent = this.transform;
+		lineObject1.transform.parent = this.transform;
 		
-		GameObject obj2 = new GameObject();
-		m_LineRender2 = obj2.AddComponent<LineRenderer>();
+		GameObject lineObject2 = new GameObject();
+		m_LineRender2 = lineObject2.AddComponent<LineRenderer>();
 		m_LineRender2.material = lineMaterial;
 		m_LineRender2.material.color = new Color(1,0.5f,0,0.5f);
 		m_LineRender2.SetWidth(3,3);
-		obj2.transform.parent = this.transform;
+		lineObject2.transform.parent = this.transform;
 
 		// Icons
 		if(m_IconLoader == null)
@@ -167,7 +167,7 @@ public class VisionCone : MonoBehaviour, IStateObject
 		// After detection, this counts with Time.deltaTime up to m_VCDelayBeforeGameOver. From
 		// then on it posts the game over screen request every frame until the game manager reports
 		// the screen is shown.
-		if(!m_GameManager.m_IsGameOverDisplayed() && m_GameOverTimer >= 0.0f)
+		if(!m_GameManager.IsGameOverDisplayed() && m_GameOverTimer >= 0.0f)
 		{
 			m_GameOverTimer += Time.deltaTime;
 			if(m_GameOverTimer >= GameParameters.Params.m_VCDelayBeforeGameOver)
@@ -188,11 +188,11 @@ public class VisionCone : MonoBehaviour, IStateObject
 		// Facing is straight down rotated clockwise by the guard's angle. For example, angle 0
 		// gives (0,-1) and angle 90 gives (-1,0).
 		Quaternion rotationQuat = Quaternion.AngleAxis(m_MovingObject.GetAngle(), -Vector3.forward);
-		Vector2 perso = rotationQuat * -Vector2.up;
+		Vector2 facing = rotationQuat * -Vector2.up;
 		
 		// Moves the cone apex m_VCOffset ahead along the facing. Zone distances come from this
 		// point, while occlusion is tested from the guard's position.
-		Vector2 center = (Vector2)transform.position + perso * GameParameters.Params.m_VCOffset;
+		Vector2 center = (Vector2)transform.position + facing * GameParameters.Params.m_VCOffset;
 		
 		Vector2 playerDir = m_Player.transform.position - (Vector3)center;
 		float sqrMag = playerDir.sqrMagnitude;
@@ -242,7 +242,7 @@ public class VisionCone : MonoBehaviour, IStateObject
 			// m_VCAngle1 and m_VCAngle2.
 			if(sqrMag <= m_ActualRadius3 * m_ActualRadius3)
 			{
-				float angle = Mathf.Abs(Vector2.Angle(perso, playerDir));
+				float angle = Mathf.Abs(Vector2.Angle(facing, playerDir));
 				// The close zone uses the whole front half (angle below 90) rather than
 				// m_VCAngle1. With m_VCRadius1 at 100, an unblocked player 80 units away and 70
 				// degrees off-axis ends the game.
@@ -420,7 +420,7 @@ public class VisionCone : MonoBehaviour, IStateObject
 		
 		if(m_DisplayCone)
 		{
-			DrawVisionCone(center, perso);
+			DrawVisionCone(center, facing);
 		}
 		else
 		{

@@ -30,9 +30,9 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
-			bool was = activeInHierarchy;
+			bool wasActive = activeInHierarchy;
 			m_Active = value;
-			if (!was && activeInHierarchy)
+			if (!wasActive && activeInHierarchy)
 				Host.WakeTree(this);
 		}
 

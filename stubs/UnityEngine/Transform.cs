@@ -24,12 +24,12 @@ namespace UnityEngine
 			set
 			{
 				Vector3 p = position;
-				bool was = gameObject.activeInHierarchy;
+				bool wasActive = gameObject.activeInHierarchy;
 				m_Parent?.m_Children.Remove(this);
 				m_Parent = value;
 				value?.m_Children.Add(this);
 				position = p;
-				if (!was && gameObject.activeInHierarchy)
+				if (!wasActive && gameObject.activeInHierarchy)
 					Host.WakeTree(gameObject);
 			}
 		}
