@@ -203,7 +203,7 @@ public class AudioManager : MonoBehaviour
 			return;
 		}
 		
-		SoundType.FXSoundType type = (SoundType.FXSoundType)(int)notif.data["soundType"];
+		SoundType.FXSoundType type = (SoundType.FXSoundType)notif.data["soundType"];
 		if(m_FXClips[(int)type] == null)
 		{
 			Debug.LogWarning("No clip linked for sound : " + type);
@@ -257,7 +257,7 @@ public class AudioManager : MonoBehaviour
 			return;
 		}
 		
-		SoundType.FXSoundType type = (SoundType.FXSoundType)(int)notif.data["soundType"];
+		SoundType.FXSoundType type = (SoundType.FXSoundType)notif.data["soundType"];
 		if(m_FXClips[(int)type] == null)
 		{
 			Debug.LogWarning("No clip linked for sound : " + type);
@@ -347,7 +347,7 @@ public class AudioManager : MonoBehaviour
 	
 	void OnDisplayScreen(NotificationCenter.Notification notif)
 	{
-		GUIManager.GUIType screenID = (GUIManager.GUIType)(int)notif.data["screenID"];
+		GUIManager.GUIType screenID = (GUIManager.GUIType)notif.data["screenID"];
 		if(screenID == GUIManager.GUIType.PauseGUI)
 		{
 			for(int i = 0 ; i < FX_SOURCES_COUNT ; ++i)
@@ -363,7 +363,7 @@ public class AudioManager : MonoBehaviour
 	
 	void OnHideScreen(NotificationCenter.Notification notif)
 	{
-		GUIManager.GUIType screenID = (GUIManager.GUIType)(int)notif.data["screenID"];
+		GUIManager.GUIType screenID = (GUIManager.GUIType)notif.data["screenID"];
 		if(screenID == GUIManager.GUIType.PauseGUI)
 		{
 			for(int i = 0 ; i < FX_SOURCES_COUNT ; ++i)

@@ -93,13 +93,13 @@ public class MenuScheduler : MonoBehaviour {
 	
 	private void OnSetMenuState(NotificationCenter.Notification notif)
 	{
-		MenuState state = (MenuState)(int)notif.data["state"];
+		MenuState state = (MenuState)notif.data["state"];
 		m_State = state;
 	}
 	
 	private void OnChangeMenuState(NotificationCenter.Notification notif)
 	{
-		MenuState newState = (MenuState)(int)notif.data["state"];
+		MenuState newState = (MenuState)notif.data["state"];
 		if(m_State == MenuState.MainMenu)
 		{
 			Hashtable parameters = new Hashtable();

@@ -233,8 +233,6 @@ public class NavPath : MonoBehaviour, IStateObject
 		// send event
 		if (m_NavPoints[step].m_EventToSend!=string.Empty)
 		{
-			Hashtable returnHashTable = new Hashtable();
-			returnHashTable.Add("navPath",this);
 			NotificationCenter.DefaultCenter.PostNotification(this,m_NavPoints[step].m_EventToSend);
 		}
 		if (m_NavPoints[step].m_EventToReceive!=string.Empty)

@@ -215,7 +215,7 @@ public class PickableObjectInteraction : InteractionBase, IStateObject
 	{
 		if(m_IsClicked)
 		{
-			GUIManager.GUIType guiType = (GUIManager.GUIType)(int)notif.data["screenID"];
+			GUIManager.GUIType guiType = (GUIManager.GUIType)notif.data["screenID"];
 			if(guiType == GUIManager.GUIType.ObjectObtentionGUI)
 			{
 				if(m_DialogID != 0 && m_WasActivated == false)

@@ -76,8 +76,7 @@ public class PlaytestLogger : MonoBehaviour
 
 	public void Initialize()
 	{
-		string prefix = string.Empty;	
-		prefix = Application.persistentDataPath;	
+		string prefix = Application.persistentDataPath;	
 
 		const string filename = "PlaytestLogger.txt";
 		m_LogFile = Path.Combine(prefix, filename);

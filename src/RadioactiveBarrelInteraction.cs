@@ -6,7 +6,7 @@ public class RadioactiveBarrelInteraction : InteractionBase, IStateObject
     public int m_LookDialogID = -1;
     public int m_ActionDialogID = -1;
     public IconLoader m_IconLoader;
-    private Vector2 m_RelativeLookIconPosition = new Vector3(32, 32);
+    private Vector2 m_RelativeLookIconPosition = new Vector2(32, 32);
     public DynamicSave m_DynamicSave;
     public Inventory m_Inventory;
     private MovingObject m_Player;
@@ -83,7 +83,7 @@ public class RadioactiveBarrelInteraction : InteractionBase, IStateObject
 
     public override Vector2 GetActualInteractivePoint ()
     {
-        return (Vector2)transform.position; 
+        return transform.position; 
     }
 
     public override void OnEnter(MovingObject obj)
@@ -183,7 +183,7 @@ public class RadioactiveBarrelInteraction : InteractionBase, IStateObject
         if (m_ActionLaunched)
         {
             m_ActionLaunched = false;
-            GUIManager.GUIType screenID = (GUIManager.GUIType)((int)notif.data["screenID"]);
+            GUIManager.GUIType screenID = (GUIManager.GUIType)notif.data["screenID"];
             if (screenID == GUIManager.GUIType.ObjectObtentionGUI)
             {
                 if (m_ActionDialogID != -1 && !m_WasActivated)

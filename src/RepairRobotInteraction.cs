@@ -40,7 +40,7 @@ public class RepairRobotInteraction : InteractionBase, IStateObject
 
     public override Vector2 GetActualInteractivePoint()
     {
-        return (Vector2)transform.position;
+        return transform.position;
     }
 
     public override void OnEnter(MovingObject obj)

@@ -64,7 +64,7 @@ public class SecurityDoorInteraction : InteractionBase, IStateObject
 
     public override Vector2 GetActualInteractivePoint()
     {
-        return (Vector2)transform.position;
+        return transform.position;
     }
 
     public override void OnEnter(MovingObject obj)

@@ -59,7 +59,7 @@ public class SecurityScannerInteraction : InteractionBase, IStateObject
 
     public override Vector2 GetActualInteractivePoint()
     {
-        return (Vector2)transform.position;
+        return transform.position;
     }
 
     public override void OnEnter(MovingObject obj)

@@ -61,8 +61,8 @@ public class TextManager : MonoBehaviour {
 	void Awake () {
 
 		CheckActiveLanguage();
-		LoadDialogs(m_DialogFile, ref m_Dialogs);
-		LoadDialogs(m_GlobalDialogFile, ref m_GlobalDialogs);
+		LoadDialogs(m_DialogFile, m_Dialogs);
+		LoadDialogs(m_GlobalDialogFile, m_GlobalDialogs);
 		LoadObjectsObtention();
 		LoadMenusTexts();
 		// An inspector assignment is kept here; otherwise the first GameManager found in the scene
@@ -167,7 +167,7 @@ public class TextManager : MonoBehaviour {
 
 	// Dialogs
 
-	private void LoadDialogs(TextAsset dialogFile, ref Dictionary<string, Dialog> dialogDictionary)
+	private void LoadDialogs(TextAsset dialogFile, Dictionary<string, Dialog> dialogDictionary)
 	{
 		if (dialogFile == null)
 			return;
