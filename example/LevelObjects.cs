@@ -41,7 +41,7 @@ public static partial class Scenes
 	static int LevelDialog(int id)
 	{
 		string level = Application.loadedLevelName;
-		int key = (level[7] - '1') * 5 + int.Parse(level.Substring(level.IndexOf("_Lvl") + 4));
+		int key = (level[7] - '1') * Profile.LEVELS_PER_WORLD + int.Parse(level.Substring(level.IndexOf("_Lvl") + 4));
 		return Data("Dialogs.xml").text.Contains("<ID>" + key + "_" + id + "</ID>") ? id : 0;
 	}
 

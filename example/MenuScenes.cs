@@ -172,7 +172,7 @@ public static partial class Scenes
 
 		GameObject levels = Get(ui, "Cont_SelectLevel/Cont_Levels");
 		Clip(levels, "ChangeWorld", 0.5f);
-		for (int i = 1; i <= 5; i++)
+		for (int i = 1; i <= Profile.LEVELS_PER_WORLD; i++)
 		{
 			GameObject level = Box(levels, "Cont_Level" + i);
 			Clip(level, "LevelUnlock", 1f, screen, (1f, "LevelUnlocked"));
@@ -211,7 +211,7 @@ public static partial class Scenes
 
 	static void Toys(GameObject toys)
 	{
-		for (int i = 0; i < 16; i++)
+		for (int i = 0; i < Profile.TOY_COUNT; i++)
 		{
 			GameObject toy = Get(toys, "Cont_Toys/Cont_" + (i + 1).ToString("00"));
 			toy.transform.localPosition = new Vector3(i * 480, 0, 0);

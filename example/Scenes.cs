@@ -9,10 +9,10 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Host.RegisterScene("SplashScreen", 0, SplashScreen);
-		for (int w = 1; w <= 4; w++)
+		for (int w = 1; w <= Profile.WORLD_COUNT; w++)
 		{
-			for (int l = 1; l <= 5; l++)
-				Host.RegisterScene("ExWorld" + w + "_Lvl" + l, (w - 1) * 5 + l, LevelScene);
+			for (int l = 1; l <= Profile.LEVELS_PER_WORLD; l++)
+				Host.RegisterScene("ExWorld" + w + "_Lvl" + l, (w - 1) * Profile.LEVELS_PER_WORLD + l, LevelScene);
 		}
 		Host.RegisterScene("Menus", 21, Menus);
 		Host.RegisterScene("LevelLoader", 22, LevelLoaderScene);

@@ -91,13 +91,13 @@ public class AudioManager : MonoBehaviour
 		m_JingleCoef = 1.0f;
 		
 		if(Application.loadedLevelName == "Menus")
-			ChangeMusic(0);
+			ChangeMusic((int)SoundType.MusicSoundType.MUSIC_MENU);
 		else if(Application.loadedLevelName.Contains("Ex"))
 		{
 			int musicIndex;
 			if(level == 21)
-				musicIndex = 1;
-			else if(level % 5 == 0)
+				musicIndex = (int)SoundType.MusicSoundType.MUSIC_WORLD_1;
+			else if(level % Profile.LEVELS_PER_WORLD == 0)
 				musicIndex = (int)SoundType.MusicSoundType.MUSIC_BOSS;
 			else
 				musicIndex = level / Profile.LEVELS_PER_WORLD + 1;

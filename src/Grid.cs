@@ -1,6 +1,6 @@
 /*
  * The walk and sight grid of a floor, in cells of CELL_SIZE (32) world units. Grid units are
- * world / 32 from the world origin (SecurityAgent's donut / 32 expects that); the grid spans
+ * world / 32 from the world origin (SecurityAgent's donut / CELL_SIZE expects that); the grid spans
  * m_Width x m_Height cells from there, set by the level. Its crosses are the points of whole grid
  * coordinates.
  * At Awake it takes the collider (BoxCollider, or MeshCollider whose even vertices make the

@@ -13,10 +13,10 @@ public class LevelSelectionv2GUI : GUIScreen
 	private bool m_LaunchLevel;
 	private bool m_AutoMovement;
 	public float m_GarySpeed = 300.0f;
-	private int m_LevelCount = 5;
+	private int m_LevelCount = Profile.LEVELS_PER_WORLD;
 	private Vector3 m_TargetPosition = Vector3.zero;
 
-	private Transform[] m_Levels = new Transform[5];
+	private Transform[] m_Levels = new Transform[Profile.LEVELS_PER_WORLD];
 	private Transform m_ContGary;
 	private Transform m_ContToy;
 	private Transform m_ContSecret;
@@ -41,7 +41,7 @@ public class LevelSelectionv2GUI : GUIScreen
 
 	public override void Awake()
 	{
-		for(int i = 0; i < 5; ++i)
+		for(int i = 0; i < Profile.LEVELS_PER_WORLD; ++i)
 			m_Levels[i] = transform.FindChild("Cont_Interface/Cont_SelectLevel/Cont_Levels/Cont_Level" + (i + 1));
 
 		m_ContGary = transform.FindChild("Cont_Interface/Cont_SelectLevel/Cont_Levels/Cont_Gary");
@@ -74,7 +74,7 @@ public class LevelSelectionv2GUI : GUIScreen
 
 		m_SpecialButtons = GetComponentsInChildren<GUISpecialButton>();
 
-		m_LevelCount = 5;
+		m_LevelCount = Profile.LEVELS_PER_WORLD;
 
 		base.Awake();
 	}
@@ -131,7 +131,7 @@ public class LevelSelectionv2GUI : GUIScreen
 		m_Levels[4].gameObject.SetActive(true);
 		m_Bar3.SetActive(true);
 		m_Bar4.SetActive(true);
-		m_LevelCount = 5;
+		m_LevelCount = Profile.LEVELS_PER_WORLD;
 		m_TargetPosition = Vector3.zero;
 		m_AutoMovement = false;
 
@@ -381,7 +381,7 @@ public class LevelSelectionv2GUI : GUIScreen
 
 	private void ComputeLevelLocking()
 	{
-		for(int i = 0; i < 5; ++i)
+		for(int i = 0; i < Profile.LEVELS_PER_WORLD; ++i)
 		{
 			GameObject off = m_Levels[i].Find("Base_Off").gameObject;
 			GameObject on = m_Levels[i].Find("Base_On").gameObject;

@@ -683,8 +683,8 @@ public class MainMenuGUI : GUIScreen
 				{
 					levelInt--;
 				}
-				world = levelInt / 5;
-				level = levelInt % 5;
+				world = levelInt / Profile.LEVELS_PER_WORLD;
+				level = levelInt % Profile.LEVELS_PER_WORLD;
 			}
 			
 			Hashtable parameters = new Hashtable();

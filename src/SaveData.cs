@@ -330,22 +330,22 @@ public class SaveData : ISerializable
 
 		if ( Application.systemLanguage == SystemLanguage.French )
 		{
-			m_Keys[0] = KeyCode.Z;
-			m_Keys[1] = KeyCode.S;
-			m_Keys[2] = KeyCode.Q;
-			m_Keys[3] = KeyCode.D;
+			m_Keys[(int)InputWrapper.KeyType.Up] = KeyCode.Z;
+			m_Keys[(int)InputWrapper.KeyType.Down] = KeyCode.S;
+			m_Keys[(int)InputWrapper.KeyType.Left] = KeyCode.Q;
+			m_Keys[(int)InputWrapper.KeyType.Right] = KeyCode.D;
 		}
 		else
 		{
-			m_Keys[0] = KeyCode.W;
-			m_Keys[1] = KeyCode.S;
-			m_Keys[2] = KeyCode.A;
-			m_Keys[3] = KeyCode.D;
+			m_Keys[(int)InputWrapper.KeyType.Up] = KeyCode.W;
+			m_Keys[(int)InputWrapper.KeyType.Down] = KeyCode.S;
+			m_Keys[(int)InputWrapper.KeyType.Left] = KeyCode.A;
+			m_Keys[(int)InputWrapper.KeyType.Right] = KeyCode.D;
 		}
 
-		m_Keys[4] = KeyCode.Alpha1;
-		m_Keys[5] = KeyCode.Alpha2;
-		m_Keys[6] = KeyCode.Alpha3;
+		m_Keys[(int)InputWrapper.KeyType.InventorySlot1] = KeyCode.Alpha1;
+		m_Keys[(int)InputWrapper.KeyType.InventorySlot2] = KeyCode.Alpha2;
+		m_Keys[(int)InputWrapper.KeyType.InventorySlot3] = KeyCode.Alpha3;
 	}
 	
 	//-----------------------------------------------------

@@ -181,7 +181,7 @@ public class SecurityAgent : MonoBehaviour, IStateObject
 					{
 						donut.m_PNJ = this.gameObject;
 						m_DonutTarget = donut;
-						m_PathToDonut.Add(donut.m_DonutTransform.position/32);
+						m_PathToDonut.Add(donut.m_DonutTransform.position/Grid.CELL_SIZE);
 						m_PathToDonut.Optimize(grid);
 						m_NavPath.LeaveNavPoint(m_NavPath.GetCurrentStep());
 						m_MovingObject.SetFocusOnDonut();
