@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5, the duct (example/LevelDucts.cs): in from the room's entry, out by the go-down opening or the weak spot.</summary>
+/// <summary>The duct (example/LevelDucts.cs): in from the room's entry, out by the go-down opening or the weak spot.</summary>
 public class DuctTests
 {
 	// the view dragged down to the entry (128,128), a click on it walks the player there, its action icon climbs in; in the

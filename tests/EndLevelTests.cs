@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Issue G: the level's exit at the duct's east end (544,96), reached by crawling from the duct's entry, and the
+/// <summary>The level's exit at the duct's east end (544,96), reached by crawling from the duct's entry, and the
 /// level selection's end-of-level animation in the level scene.</summary>
 public class EndLevelTests
 {

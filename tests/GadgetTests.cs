@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Issue F's jobs 4 (box and loading zone), 6 (projectile) and 7 (scanner), from typed commands in the example's level
+/// <summary>The box and its loading zone, the projectile and the scanner, from typed commands in the example's level
 /// (example/LevelGadgets.cs). Floor clicks: screen = (world - camera) x 2, the camera at (0,128) unless dragged.</summary>
 public class GadgetTests
 {

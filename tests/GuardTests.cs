@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The guard of the example's level (issue D's jobs 1-7). It waits 10 s at (320,160) facing Wall_1, then walks north
+/// <summary>The guard of the example's level. It waits 10 s at (320,160) facing Wall_1, then walks north
 /// to (320,544), south-east to (576,384) and back; at the level start about 7.3 s of its wait are left.
 /// Floor clicks (screen = (world - (0,128)) x 2).</summary>
 public class GuardTests

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-/// <summary>The laxative donut of the example's level (issue H's jobs 1-3). It lies behind Wall_1 at (192,352); the guard's
+/// <summary>The laxative donut of the example's level. It lies behind Wall_1 at (192,352); the guard's
 /// toilet is in the room's south-east at (544,64). Floor clicks (screen = (world - (0,128)) x 2).</summary>
 public class LaxativeTests
 {

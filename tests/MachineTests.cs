@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>The machines of the example's level (issue F's jobs 1, 2, 3 and 8; example/LevelMachines.cs). The guard runs the
+/// <summary>The machines of the example's level (example/LevelMachines.cs). The guard runs the
 /// photocopier from (320,160) for about 7.3 s after the start, facing west, then walks its loop (back after about 8 s); the
 /// player uses the copier, the book and the blade from (352,128), behind it. Floor clicks: screen = (world - (0,128)) x 2.</summary>
 public class MachineTests

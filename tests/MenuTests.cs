@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The front end, played from typed commands (issue B's jobs 1-8).</summary>
+/// <summary>The front end, played from typed commands.</summary>
 public class MenuTests
 {
 	// the title is over and the menu open

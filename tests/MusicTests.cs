@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The music's cross-fade (issue I's job 1).</summary>
+/// <summary>The music's cross-fade.</summary>
 public class MusicTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>Pick-ups, the obtention and dialog screens and the level's triggers, played from typed commands (issue E's jobs 1-8).
+/// <summary>Pick-ups, the obtention and dialog screens and the level's triggers, played from typed commands.
 /// Floor clicks (screen = (world - (0,128)) x 2): (64,448) dialog trigger, (192,640) monolog, (64,320) cutscene,
 /// (384,640) secret room, (192,384) the start point, (64,64) and (192,64) the coffees, (256,512) the projectile.</summary>
 public class PickupTests

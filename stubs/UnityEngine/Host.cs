@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	/// <summary>For example/ and tests only: drives the engine stand-in (contract in notes/engine-api.md).</summary>
+	/// <summary>For example/ and tests only: drives the engine stand-in.</summary>
 	public static class Host
 	{
 		/// <summary>Fixed time step of a frame (Time.deltaTime and smoothDeltaTime).</summary>

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).m_Kept = true;
 
-		/// <summary>Copies the object tree of a GameObject or Component (see engine-api.md); the copy is a root of the scene.</summary>
+		/// <summary>Copies the object tree of a GameObject or Component; the copy is a root of the scene.</summary>
 		public static Object Instantiate(Object original)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
