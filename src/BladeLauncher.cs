@@ -17,8 +17,6 @@ public class BladeLauncher
     // Farthest interactive point the blade reaches
     private float           m_Reach = 64.0f;
 
-	public BladeLauncher() {}
-
     public bool IsActivated()
     {
         return m_IsActivated;

@@ -19,8 +19,6 @@ public class BookLauncher
     // Farthest guard the book reaches
     private float           m_Reach = 64.0f;
 
-	public BookLauncher() {}
-
     public bool IsActivated()
     {
         return m_IsActivated;

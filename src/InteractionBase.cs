@@ -46,8 +46,8 @@ public class InteractionBase : MonoBehaviour {
         return m_IsEnabled;
     }
 
-	public void ForceEnable(bool enabled){
-		m_IsEnabled = enabled;
+	public void ForceEnable(bool enable){
+		m_IsEnabled = enable;
 	}
 
 	protected void OnEnableInteractions(){

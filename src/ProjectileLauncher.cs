@@ -17,8 +17,6 @@ public class ProjectileLauncher
     // Grid reference
     private Grid        m_Grid;
 
-	public ProjectileLauncher() {}
-
     public bool IsActivated()
     {
         return m_IsActivated;

@@ -283,13 +283,6 @@ public class RaycastCell
 	public List<RaycastZone> m_Zones = new List<RaycastZone>();
 
 	//-----------------------------------------------------
-	public RaycastCell()
-	{
-
-	}
-	
-
-	//-----------------------------------------------------
 	public void AddSegment( RaycastSegment segment )
 	{
 		m_Segments.Add( segment );
@@ -385,12 +378,6 @@ public class Raycaster
 	//-----------------------------------------------------
 	public bool m_Started;
 	public bool m_Finished;
-
-	//-----------------------------------------------------
-	public Raycaster()
-	{
-		
-	}
 
 	//-----------------------------------------------------
 	public void Initialize( RaycastGrid grid, Vector2 start, Vector2 end )

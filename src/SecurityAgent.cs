@@ -156,8 +156,8 @@ public class SecurityAgent : MonoBehaviour, IStateObject
 		// find mode
 		else if (m_DonutTarget==null)
 		{
-			List<DonutsManager.Donut> list = m_DonutManager.GetDonutList(); 
-			foreach(DonutsManager.Donut donut in list)
+			List<DonutsManager.Donut> donuts = m_DonutManager.GetDonutList(); 
+			foreach(DonutsManager.Donut donut in donuts)
 			{
 				// donut already taken or already failed
 				if (donut.m_PNJ!=null||m_UnreachableDonuts.Contains(donut)){continue;}
